@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyOnLoad : MonoBehaviour {
+
+	void Awake () {
+		// Keeps this object and its children alive across scene loads.
+		DontDestroyOnLoad(this.gameObject);
+	}
+}
