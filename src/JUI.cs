@@ -77,7 +77,7 @@ public class JUI : MonoBehaviour {
 				{
 					// Escape is ignored while the mirror animates, so a scene change cannot start
 					// mid-animation.
-					if(manager1.currentMirror.currentState != global::ArrayMirror.State.Animating)
+					if(manager1.currentMirror.currentState != Mirror.State.Busy)
 					{
 						switch (manager1.currentState) 
 						{
@@ -140,7 +140,7 @@ public class JUI : MonoBehaviour {
 	#endregion
 
 	#region public methods
-	public void ShowAlert(string title, string message, System.Action action_ok)
+	public void ShowAlert(string title, string message, System.Action action_ok = null)
 	{
 		if (!isBusy) {
 			EnableInput (false);
@@ -151,7 +151,7 @@ public class JUI : MonoBehaviour {
 		}
 	}
 
-	public void ShowDialog(string title, string message, System.Action action_yes, System.Action action_no)
+	public void ShowDialog(string title, string message, System.Action action_yes = null, System.Action action_no = null)
 	{
 		if (!isBusy) {
 			EnableInput (false);
@@ -257,7 +257,7 @@ public class JUI : MonoBehaviour {
 		}
 	}
 
-	public void ShowLoginPopup(string id, string pw)
+	public void ShowLoginPopup(string id = "", string pw = "")
 	{
 		StartCoroutine (IEnum_ShowLoginPopup (id, pw));
 	}
