@@ -67,6 +67,10 @@ public class Attend_manager : MonoBehaviour {
 	
 	void set_day_gift2()
 	{
+		popup_obj.GetComponent<Popup_manager>().showing = true;
+		popup_obj.GetComponent<Popup_manager>().set_info(now_gift_num.ToString(), tomorrow_gift_num.ToString());
+		
+		LeanTweenJ.Move_local_y(popup_obj, 0, 1, LeanTweenType.easeOutExpo);
 	}
 	
 	int get_gift_num(int in_continue_day)

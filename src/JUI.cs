@@ -26,6 +26,7 @@ public class JUI : MonoBehaviour {
 
 	private User user;
 	private GameObject loadingPopup;
+	private bool isLoadingWanted;
 
 	public GameObject exist_Toast;
 
@@ -210,6 +211,7 @@ public class JUI : MonoBehaviour {
 
 	public void ShowLoadingPopup()
 	{
+		isLoadingWanted = true;
 		StartCoroutine (IEnum_ShowLoadingPopup ());
   	}
 
@@ -219,7 +221,8 @@ public class JUI : MonoBehaviour {
 		{
 			yield return null;
 		}
-		if (!isBusy) {
+		// A hide asked for while this waited cancels the show.
+		if (!isBusy && isLoadingWanted) {
 			EnableInput (false);
 			loadingPopup = Instantiate (prefab_loading_jpopup) as GameObject;
 			loadingPopup.GetComponent<JpopupLoading> ().Show ();
@@ -228,6 +231,7 @@ public class JUI : MonoBehaviour {
 
 	public void HideLoadingPopup()
 	{
+		isLoadingWanted = false;
 		if (loadingPopup != null) {
 			loadingPopup.GetComponent<JpopupLoading> ().Hide ();
 		}

@@ -152,6 +152,9 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> Live() { return all.Where(g => !g.destroyed).ToArray(); }
 
+		// Host: the objects in the scene that are active, in the order they were made.
+		public static GameObject[] ActiveObjects() { return all.Where(g => !g.destroyed && g.activeInHierarchy).ToArray(); }
+
 		static IEnumerable<MonoBehaviour> ActiveBehaviours()
 		{
 			return Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray())
@@ -184,9 +187,21 @@ namespace UnityEngine
 		internal static void ComponentAdded(Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null || c.gameObject.isPrefab) return;
-			if (building) pendingAwake.Add(mb);
+			if (mb == null) return;
+			if (c.gameObject.isPrefab) { Serialized(mb); return; }
+			if (building) { Serialized(mb); pendingAwake.Add(mb); }
 			else if (c.gameObject.activeInHierarchy) Awake(mb);
+		}
+
+		// As a scene file's loader does: public strings and arrays that were never set are empty, not null.
+		static void Serialized(MonoBehaviour mb)
+		{
+			foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.GetValue(mb) != null || f.IsInitOnly) continue;
+				if (f.FieldType == typeof(string)) f.SetValue(mb, string.Empty);
+				else if (f.FieldType.IsArray) f.SetValue(mb, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+			}
 		}
 
 		internal static void Instantiated(GameObject root)
