@@ -301,7 +301,7 @@ public static class Scenes
 		m.cameraScreen = Obj("cameraScreen", null, 0f, 0f, -1.6f);
 		m.cameraScreen.AddComponent<MeshRenderer>();
 		m.waterMark = Text(ui, "waterMark").gameObject;
-		m.waterMark.GetComponent<TextMesh>().text = "Monster Mirror";
+		m.waterMark.GetComponent<TextMesh>().text = "watermark";
 		m.waterMark.SetActive(false);
 		m.text3d_message = Text(ui, "text3d_message");
 		m.jlang_title_save_again = Lang(g, "jlang_title_save_again", "Save again");

@@ -53,12 +53,13 @@ namespace UnityEngine
 		// Forgets every object, coroutine and scene state, for a fresh start of the program.
 		public static void Reset(string persistentDataPath)
 		{
-			foreach (GameObject g in all.ToArray()) g.destroyed = true;
+			foreach (GameObject g in all.Where(g => g.transform.parent == null).ToArray()) DestroyNow(g);
 			all.Clear(); pendingAwake.Clear(); pendingStart.Clear(); coroutines.Clear();
 			pendingDestroy.Clear(); invokes.Clear(); tweens.Clear(); Errors.Clear();
 			pendingLevel = null; building = false; frameCount = 0;
 			Time.time = 0f;
 			Application.loadedLevelName = string.Empty;
+			Application.quitRequested = false;
 			Application.persistentDataPath = persistentDataPath;
 			PlayerPrefs.Reload();
 			Input.Reset();

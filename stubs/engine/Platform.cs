@@ -83,7 +83,7 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = string.Empty;
 		public static string persistentDataPath { get; set; } = ".";
 		// What Quit and OpenURL asked for: recorded, not acted on.
-		public static bool quitRequested { get; private set; }
+		public static bool quitRequested { get; internal set; }
 		public static string openedURL { get; private set; }
 
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
