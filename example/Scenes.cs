@@ -66,7 +66,7 @@ public static class Scenes
 		user.count_forEnableRankingUpload = 3;
 		user.count_forEnableVote = 5;
 		user.starsPerTimeGift = 3;
-		user.durationForGiftInSec = 600f;
+		user.durationForGiftInSec = 60f;
 		user.jNationAll = Nations(p);
 		return Engine.Prefab(p);
 	}

@@ -70,7 +70,7 @@ public class StartTests
 		Play.Start();
 		Play.Do("wait 1.5");
 		Assert.Equal("10", Play.Get<UILabel>("lb_mystar").text);
-		Assert.StartsWith("0 : 9 : 5", Play.Get<UILabel>("lb_TimeRemain").text);
+		Assert.StartsWith("0 : 0 : 5", Play.Get<UILabel>("lb_TimeRemain").text);
 
 		Play.Do("click 0_manager onclick_to_pic", "wait 1", "click Userbar Onclick_to_Shop", "wait 1");
 		Assert.Equal("5_Store", Application.loadedLevelName);

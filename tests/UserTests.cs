@@ -54,7 +54,7 @@ public class UserTests
 	{
 		Play.Start();
 		User user = Play.User;
-		Assert.True(user.leftTimeForGift > 590f);
+		Assert.True(user.leftTimeForGift > user.durationForGiftInSec - 10f);
 		user.StartCountDownForGift(DateTime.Now.AddSeconds(-user.durationForGiftInSec), user.durationForGiftInSec);
 		Assert.Equal(0f, user.leftTimeForGift);
 
