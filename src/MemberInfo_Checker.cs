@@ -24,7 +24,7 @@ public class MemberInfo_Checker {
 			
 			return_msg = "Make sure to use only English and numbers.";
 		}
-		if (pw1.text.Length <= limit_num) {
+		else if (pw1.text.Length <= limit_num) {
 			return_msg = "Password Should be more than " + limit_num.ToString() + " characters.";
 		}
 		
@@ -34,7 +34,7 @@ public class MemberInfo_Checker {
 			
 			return_msg = "Make sure to use only English and numbers.";
 		}
-		if (pw2.text.Length <= limit_num) {
+		else if (pw2.text.Length <= limit_num) {
 			return_msg = "Password Should be more than " + limit_num.ToString() + " characters.";
 		}
 		
@@ -52,7 +52,7 @@ public class MemberInfo_Checker {
 			
 			return_msg = "Make sure to use only English and numbers.";
 		}
-		if (id.text.Length <= limit_num) {
+		else if (id.text.Length <= limit_num) {
 			return_msg = "ID Should be more than " + limit_num.ToString() + " characters.";
 		}
 		

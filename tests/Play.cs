@@ -12,7 +12,9 @@ using Xunit;
 // server stand-in (in this process) reached through http_proxy.
 static class Play
 {
-	static readonly string proxy = StartServer();
+	static readonly string proxy;
+
+	static Play() { proxy = StartServer(); }
 
 	static string StartServer()
 	{
