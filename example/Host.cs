@@ -53,10 +53,9 @@ public static class Host
 			case "tap":
 				{
 					if (words.Length < 2) return "usage: tap <object> [<nth>]";
-					GameObject target = Find(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
-					BoxCollider box = target == null ? null : target.GetComponent<BoxCollider>();
-					if (box == null || Camera.main == null) return "nothing to tap: " + words[1];
-					Vector3 p = Camera.main.WorldToScreenPoint(target.transform.TransformPoint(box.center));
+					Vector3? at = ScreenPoint(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+					if (at == null) return "nothing to tap: " + words[1];
+					Vector3 p = at.Value;
 					Input.SetPointer(new Vector2(p.x, p.y));
 					Engine.Frame();
 					Input.SetPointer();
@@ -65,9 +64,15 @@ public static class Host
 				}
 			case "drag":
 				{
-					if (words.Length < 3) return "usage: drag <dx> <dy>";
+					if (words.Length < 3) return "usage: drag <dx> <dy> [<object to start on>]";
 					float dx = float.Parse(words[1], CultureInfo.InvariantCulture), dy = float.Parse(words[2], CultureInfo.InvariantCulture);
 					Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+					if (words.Length > 3)
+					{
+						Vector3? on = ScreenPoint(words[3], 1);
+						if (on == null) return "nothing to drag: " + words[3];
+						start = on.Value;
+					}
 					for (int i = 0; i <= 10; i++)
 					{
 						Input.SetPointer(new Vector2(start.x + dx * i / 10f, start.y + dy * i / 10f));
@@ -100,6 +105,15 @@ public static class Host
 			default:
 				return "unknown command " + words[0] + " (click, input, type, tap, drag, key, pause, resume, wait, load, show, quit)";
 		}
+	}
+
+	// Where the middle of an object's collider is on the screen.
+	static Vector3? ScreenPoint(string name, int nth)
+	{
+		GameObject target = Find(name, nth);
+		BoxCollider box = target == null ? null : target.GetComponent<BoxCollider>();
+		if (box == null || Camera.main == null) return null;
+		return Camera.main.WorldToScreenPoint(target.transform.TransformPoint(box.center));
 	}
 
 	// An active object by name, or the clone of a prefab by that name, or one whose name starts with it.

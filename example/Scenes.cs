@@ -25,7 +25,7 @@ public static class Scenes
 	// The objects every scene of the main flow holds: camera, popups (JUI, JAni) and the user bar.
 	static GameObject Common()
 	{
-		GameObject cam = Obj("Main Camera", null, 0f, 0f, -3f);
+		GameObject cam = Obj("Main Camera", null, 0f, 0f, -4f);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 
@@ -265,17 +265,17 @@ public static class Scenes
 		share.Success_eventFunc = "OnComplete_share";
 	}
 
-	// The 3D list under a root that puts its local y around 9 in front of the camera.
+	// The 3D list under a root that puts its local y around 9 (rows 2 apart) in front of the camera.
 	static JList3d List3d(GameObject[] prefabs)
 	{
-		GameObject root = Obj("3D_root", null, 0f, -8f, 5f);
+		GameObject root = Obj("3D_root", null, 0f, -6.5f, 8.4f);
 		JList3d list = Obj("0_Jlist3D", root, 0f, 9f, 0f).AddComponent<JList3d>();
 		list.camera = Camera.main;
 		list.Jlist3D_pos_min_y = 9f;
-		list.Jlist3D_pos_max_y = 9.8f;
+		list.Jlist3D_pos_max_y = 10f;
 		list.x_count = 3;
-		list.x_span = 0.6f;
-		list.y_span = 0.8f;
+		list.x_span = 1.6f;
+		list.y_span = 2f;
 		list.prefabs_listItem = prefabs;
 		list.listItems = new GameObject[0];
 		list.isListItemsAleadyPrepared = prefabs.Length > 0;
@@ -347,7 +347,7 @@ public static class Scenes
 		GameObject p = mirror.gameObject;
 		p.tag = "listContent";
 		p.AddComponent<JInputReciever>();
-		Box(p, 0.5f, 0.7f, 0.1f);
+		Box(p, 1.4f, 1.8f, 0.1f);
 		mirror.mirrorName = Lang(p, "mirrorName", "Mirror" + id);
 		mirror.id_temp = id;
 		mirror.starsToOpen = starsToOpen;
@@ -379,7 +379,7 @@ public static class Scenes
 		GalleryItem item = Obj("GalleryItem").AddComponent<GalleryItem>();
 		item.tag = "listContent";
 		item.gameObject.AddComponent<JInputReciever>();
-		Box(item.gameObject, 0.5f, 0.7f, 0.1f);
+		Box(item.gameObject, 1.4f, 1.8f, 0.1f);
 		item.obj_galleryMesh = Obj("obj_galleryMesh", item.gameObject);
 		item.obj_galleryMesh.AddComponent<MeshRenderer>();
 		m.prefab_galleryItem = Engine.Prefab(item.gameObject);
