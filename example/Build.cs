@@ -47,7 +47,7 @@ public static class Build
 	}
 
 	// A blank placeholder image.
-	public static Texture2D Blank() { return new Texture2D(4, 4); }
+	public static Texture2D Blank(string name) { return new Texture2D(4, 4) { name = name }; }
 
 	// A text measured by Text3D_Arranger_Auto: lines no wider than width, in characterSize units.
 	public static Text3D_Arranger_Auto Arranger(TextMesh text, GameObject prefab_3dText, float width)

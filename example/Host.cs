@@ -52,8 +52,8 @@ public static class Host
 				return "ok";
 			case "tap":
 				{
-					if (words.Length < 2) return "usage: tap <object> [<nth>]";
-					Vector3? at = ScreenPoint(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+					if (words.Length < 2) return "usage: tap <object>";
+					Vector3? at = ScreenPoint(words[1]);
 					if (at == null) return "nothing to tap: " + words[1];
 					Vector3 p = at.Value;
 					Input.SetPointer(new Vector2(p.x, p.y));
@@ -69,7 +69,7 @@ public static class Host
 					Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
 					if (words.Length > 3)
 					{
-						Vector3? on = ScreenPoint(words[3], 1);
+						Vector3? on = ScreenPoint(words[3]);
 						if (on == null) return "nothing to drag: " + words[3];
 						start = on.Value;
 					}
@@ -108,17 +108,21 @@ public static class Host
 	}
 
 	// Where the middle of an object's collider is on the screen.
-	static Vector3? ScreenPoint(string name, int nth)
+	static Vector3? ScreenPoint(string name)
 	{
-		GameObject target = Find(name, nth);
+		GameObject target = Find(name);
 		BoxCollider box = target == null ? null : target.GetComponent<BoxCollider>();
 		if (box == null || Camera.main == null) return null;
 		return Camera.main.WorldToScreenPoint(target.transform.TransformPoint(box.center));
 	}
 
-	// An active object by name, or the clone of a prefab by that name, or one whose name starts with it.
-	public static GameObject Find(string name, int nth = 1)
+	// An active object by name, or the clone of a prefab by that name, or one whose name starts with it;
+	// "name#n" is the n-th of them.
+	public static GameObject Find(string name)
 	{
+		int nth = 1, hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
+		else nth = 1;
 		GameObject[] active = AllActive();
 		GameObject[] found = active.Where(g => g.name == name).ToArray();
 		if (found.Length == 0) found = active.Where(g => g.name == name + "(Clone)").ToArray();
@@ -140,6 +144,7 @@ public static class Host
 		{
 			if (g.transform.position.x > 5000f) continue;
 			if (g.GetComponent<Jpopup>() != null) sb.AppendLine("  " + Path(g) + " (popup)");
+			if (g.tag == "listContent") sb.AppendLine("  " + Path(g) + ": shows " + Picture(g));
 			UIInput field = g.GetComponent<UIInput>();
 			if (field != null) sb.AppendLine("  " + Path(g) + ": [" + field.text + "]");
 			UILabel label = g.GetComponent<UILabel>();
@@ -156,6 +161,19 @@ public static class Host
 				+ ", nation " + (user.jNation != null ? user.jNation.name : "0_Null") + ", next time gift in " + (int)user.leftTimeForGift + " s");
 		}
 		return sb.ToString().TrimEnd();
+	}
+
+	// The name of the picture on an object or its first child that has one.
+	static string Picture(GameObject g)
+	{
+		Renderer r = g.renderer;
+		if (r != null && r.material.mainTexture != null) return r.material.mainTexture.name;
+		foreach (Transform child in g.transform)
+		{
+			string picture = Picture(child.gameObject);
+			if (picture != "nothing") return picture;
+		}
+		return "nothing";
 	}
 
 	static string Path(GameObject g)

@@ -355,8 +355,8 @@ public static class Scenes
 		mirror.mirrorObj.AddComponent<MeshRenderer>();
 		mirror.mirrorObj.AddComponent<MeshFilter>();
 		mirror.star_count = Text(p, "star_count", 0.05f);
-		mirror.img_unlocked = Blank();
-		mirror.img_locked = Blank();
+		mirror.img_unlocked = Blank("img_unlocked");
+		mirror.img_locked = Blank("img_locked");
 		mirror.jlang_locked = Lang(p, "jlang_locked", "Locked");
 		mirror.jlang_question_open_mirror = Lang(p, "jlang_question_open_mirror", "Open this mirror with your stars?");
 		mirror.listMesh = new Mesh { name = "listMesh" };

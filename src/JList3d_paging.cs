@@ -80,6 +80,10 @@ public class JList3d_paging : MonoBehaviour
 			
 		}
 		
+		if (startPage > 1)
+			btn_left.SetActive(true);
+		if (startPage + 4 > totalPage)
+			btn_right.SetActive(false);
 		
 		root_btns_paging.transform.localPosition = new Vector3(0, root_btns_paging.transform.localPosition.y, root_btns_paging.transform.localPosition.z);
 		
@@ -111,15 +115,14 @@ public class JList3d_paging : MonoBehaviour
 			
 			
 			JList3d_pagingItem item = btn_objs[i].GetComponent<JList3d_pagingItem>();
-			// Labels here always start at 1 whatever startPage is; only ChangeCurrentPage offsets
-			// them by startPage.
-			if( (i+1) == currentPageNo)
+			// Labels start at startPage, as in ChangeCurrentPage.
+			if( (i+startPage) == currentPageNo)
 			{
-				item.UpdateUI(i+1, true);
+				item.UpdateUI(i+startPage, true);
 			}
 			else
 			{
-				item.UpdateUI(i+1, false);
+				item.UpdateUI(i+startPage, false);
 			}
 			
 			
@@ -224,6 +227,7 @@ public class JList3d_paging : MonoBehaviour
 		startPageNo -= 1;
 		
 		StartCoroutine(ChangeCurrentPage(startPageNo));
+		onPageChanged(currentPageNo,startPageNo);
 		
 	}
 	
@@ -243,6 +247,7 @@ public class JList3d_paging : MonoBehaviour
 		
 		
 		StartCoroutine(ChangeCurrentPage(startPageNo));
+		onPageChanged(currentPageNo,startPageNo);
 		
 	}
 }

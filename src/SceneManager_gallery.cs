@@ -153,7 +153,7 @@ public class SceneManager_gallery : MonoBehaviour
 		// Destroy all thumbs and make others
         int page_tobeLoaded = Mathf.Min(JGal.instance.total_Page, JList3d.instance.manager_paging.currentPageNo); // 지운 사진 1장이고 지울사진 있는 페이지가 마지막일때 전 페이지로 이동
         GenerateListItems(page_tobeLoaded);
-        JList3d.instance.Init(objs_galleryItem, JGal.instance.total_ImgNo, JGal.instance.imgNo_per_Page, JList3d.instance.manager_paging.currentPageNo, JList3d_paging.instance.startPageNo);
+        JList3d.instance.Init(objs_galleryItem, JGal.instance.total_ImgNo, JGal.instance.imgNo_per_Page, page_tobeLoaded, JList3d_paging.instance.startPageNo);
 		
 		currentState = State.ListView;
 

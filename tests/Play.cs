@@ -56,12 +56,14 @@ static class Play
 
 	public static bool Shown(string name) { return Host.Find(name) != null; }
 
+	static byte[] photoBytes;
+
 	// A real photo and its thumbnail as JSave writes them, n seconds old.
 	public static string Photo(string folder, string name, int ageSeconds)
 	{
 		Directory.CreateDirectory(folder);
 		string jpg = Path.Combine(folder, name + ".jpg");
-		byte[] bytes = new JPGEncoder(new Texture2D(40, 40), 70).GetBytes();
+		byte[] bytes = photoBytes ?? (photoBytes = new JPGEncoder(new Texture2D(480, 512), 70).GetBytes());
 		File.WriteAllBytes(jpg, bytes);
 		File.WriteAllBytes(Path.Combine(folder, name), bytes);
 		File.SetLastWriteTimeUtc(jpg, DateTime.UtcNow.AddSeconds(-ageSeconds));

@@ -53,34 +53,40 @@ namespace UnityEngine
 
 		public bool LoadImage(byte[] data)
 		{
-			using (SKBitmap bmp = data == null || data.Length == 0 ? null : SKBitmap.Decode(data))
+			using (SKBitmap decoded = data == null || data.Length == 0 ? null : SKBitmap.Decode(data))
 			{
-				if (bmp == null) return false;
-				width = bmp.Width;
-				height = bmp.Height;
-				pixels = new Color32[width * height];
-				for (int y = 0; y < height; y++)
-					for (int x = 0; x < width; x++)
-					{
-						SKColor c = bmp.GetPixel(x, height - 1 - y);
-						pixels[y * width + x] = new Color32(c.Red, c.Green, c.Blue, c.Alpha);
-					}
-				return true;
+				if (decoded == null) return false;
+				using (SKBitmap bmp = decoded.Copy(SKColorType.Rgba8888))
+				{
+					width = bmp.Width;
+					height = bmp.Height;
+					byte[] b = bmp.Bytes;
+					pixels = new Color32[width * height];
+					for (int y = 0; y < height; y++)
+						for (int x = 0; x < width; x++)
+						{
+							int i = ((height - 1 - y) * width + x) * 4;
+							pixels[y * width + x] = new Color32(b[i], b[i + 1], b[i + 2], b[i + 3]);
+						}
+					return true;
+				}
 			}
 		}
 
 		internal byte[] Encode(SKEncodedImageFormat format, int quality)
 		{
-			using (SKBitmap bmp = new SKBitmap(Math.Max(1, width), Math.Max(1, height), SKColorType.Rgba8888, SKAlphaType.Unpremul))
-			{
-				for (int y = 0; y < height; y++)
-					for (int x = 0; x < width; x++)
-					{
-						Color32 p = pixels[y * width + x];
-						bmp.SetPixel(x, height - 1 - y, new SKColor(p.r, p.g, p.b, p.a));
-					}
-				using (SKData d = bmp.Encode(format, quality)) return d.ToArray();
-			}
+			int w = Math.Max(1, width), h = Math.Max(1, height);
+			byte[] b = new byte[w * h * 4];
+			for (int y = 0; y < height; y++)
+				for (int x = 0; x < width; x++)
+				{
+					Color32 p = pixels[y * width + x];
+					int i = ((height - 1 - y) * w + x) * 4;
+					b[i] = p.r; b[i + 1] = p.g; b[i + 2] = p.b; b[i + 3] = p.a;
+				}
+			SKImageInfo info = new SKImageInfo(w, h, SKColorType.Rgba8888, SKAlphaType.Unpremul);
+			using (SKImage image = SKImage.FromPixelCopy(info, b))
+			using (SKData d = image.Encode(format, quality)) return d.ToArray();
 		}
 
 		internal override Object CloneAsset()

@@ -72,6 +72,7 @@ namespace UnityEngine
 				{
 					textureValue = new Texture2D(8, 8);
 					textureValue.LoadImage(bytes);
+					textureValue.name = Path.GetFileName(url);
 				}
 				return textureValue;
 			}
