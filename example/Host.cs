@@ -142,7 +142,10 @@ public static class Host
 		sb.AppendLine("scene: " + Application.loadedLevelName);
 		foreach (GameObject g in AllActive())
 		{
-			if (g.transform.position.x > 5000f) continue;
+			Vector3 scale = g.transform.lossyScale;
+			if (g.transform.position.x > 5000f || scale.x == 0f || scale.y == 0f) continue;
+			UITexture picture = g.GetComponent<UITexture>();
+			if (picture != null && picture.mainTexture != null) sb.AppendLine("  " + Path(g) + ": shows " + picture.mainTexture.name);
 			if (g.GetComponent<Jpopup>() != null) sb.AppendLine("  " + Path(g) + " (popup)");
 			if (g.tag == "listContent") sb.AppendLine("  " + Path(g) + ": shows " + Picture(g));
 			UIInput field = g.GetComponent<UIInput>();

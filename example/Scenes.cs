@@ -20,6 +20,7 @@ public static class Scenes
 		Engine.RegisterScene("3_Gallery", Gallery);
 		Engine.RegisterScene("4_Rank", Rank);
 		Engine.RegisterScene("5_Store", Store);
+		Engine.RegisterScene("4_Rank_old", RankOld);
 	}
 
 	// The objects every scene of the main flow holds: camera, popups (JUI, JAni) and the user bar.
@@ -498,6 +499,42 @@ public static class Scenes
 		item.jlang_msg_canNotVoteSelf = Lang(p, "jlang_msg_canNotVoteSelf", "You cannot vote for yourself.");
 		item.jlang_msg_canNotVoteForDayLimit = Lang(p, "jlang_msg_canNotVoteForDayLimit", "You have no votes left today.");
 		return Engine.Prefab(p);
+	}
+
+	// The older ranking screen: no scene of the main flow holds it; "load 4_Rank_old" reaches it.
+	static void RankOld()
+	{
+		GameObject ui = Obj("UI Root");
+		progressAni_Manager progress = Child<progressAni_Manager>(ui, "Progress_Animation");
+		progress.speed = 200f;
+		SceneManager_Rank m = Obj("1_SceneManager_Rank").AddComponent<SceneManager_Rank>();
+		m.upper_folder = data;
+		m.progress_Ani = progress.gameObject;
+		m.UI_rank = Obj("UI_rank", ui);
+		m.UI_page = Obj("UI_page", ui);
+		m.UI_ranking_list = Obj("UI_ranking_list", ui);
+		m.btns_move = Obj("btns_move", ui);
+		m.UI_face = Obj("UI_face", ui);
+		m.tex_face = Child<UITexture>(m.UI_face, "tex_face").gameObject;
+		m.UI_face.SetActive(false);
+
+		DownImg_Manager downloader = Obj("DownImg").AddComponent<DownImg_Manager>();
+		downloader.tag = "downloader";
+		m.DownImg_obj = Engine.Prefab(downloader.gameObject);
+
+		Obj("2_DownLoad_Manager").AddComponent<DownLoad_Manager>().progress_Ani = progress.gameObject;
+		DrawList_Manager draw = Obj("DrawList_Manager").AddComponent<DrawList_Manager>();
+		draw.DownImg_obj = m.DownImg_obj;
+		draw.item_scroll_panel = Obj("item_scroll_panel", m.UI_ranking_list);
+		draw.items_parent = Child<UIGrid>(draw.item_scroll_panel, "items_parent").gameObject;
+		draw.items_parent.GetComponent<UIGrid>().cellHeight = 110f;
+		GameObject item = RankItemPrefab();
+		item.tag = "item_rank";
+		Text(item, "Label3D_vote").text = "0";
+		draw.item_list = Engine.Prefab(item);
+		Child<UIScrollBar>(m.UI_ranking_list, "Scroll Bar");
+
+		Obj("JCache").AddComponent<JCache>().target_folder = Path.Combine(data, "cache");
 	}
 
 	static void Store()
