@@ -10,6 +10,13 @@ public class AdmobManager : MonoBehaviour {
 		AdMobAndroid.init(publisherId);
 	}
 	
+	void Start()
+	{
+		// A user whose purchase removed the ads gets no banner.
+		if (GameObject.Find("0_user").GetComponent<User>().hasAds)
+			RequestAds();
+	}
+	
 	public void RequestAds()
 	{
 		AdMobAndroid.createBanner(AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter);
