@@ -73,10 +73,12 @@ public static class Host
 						if (on == null) return "nothing to drag: " + words[3];
 						start = on.Value;
 					}
+					// Paced in real time too: some scripts time a swipe with the device's clock.
 					for (int i = 0; i <= 10; i++)
 					{
 						Input.SetPointer(new Vector2(start.x + dx * i / 10f, start.y + dy * i / 10f));
 						Engine.Frame();
+						System.Threading.Thread.Sleep((int)(Time.deltaTime * 1000f));
 					}
 					Input.SetPointer();
 					Engine.Frame();

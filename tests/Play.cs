@@ -42,6 +42,14 @@ static class Play
 		return data;
 	}
 
+	// Loads a scene that build makes, as a scene file's loader does: fields first, Awake after.
+	public static void Scene(Action build)
+	{
+		string name = "test_" + Guid.NewGuid().ToString("N");
+		Engine.RegisterScene(name, build);
+		Engine.LoadScene(name);
+	}
+
 	// Runs typed commands; returns what the last one printed.
 	public static string Do(params string[] lines)
 	{

@@ -60,6 +60,8 @@ namespace UnityEngine
 			Time.time = 0f;
 			Application.loadedLevelName = string.Empty;
 			Application.quitRequested = false;
+			Screen.width = 480;
+			Screen.height = 854;
 			Application.persistentDataPath = persistentDataPath;
 			PlayerPrefs.Reload();
 			Input.Reset();

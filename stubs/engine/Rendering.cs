@@ -53,7 +53,8 @@ namespace UnityEngine
 
 		public bool LoadImage(byte[] data)
 		{
-			using (SKBitmap decoded = data == null || data.Length == 0 ? null : SKBitmap.Decode(data))
+			using (SKCodec codec = data == null || data.Length == 0 ? null : SKCodec.Create(new SKMemoryStream(data)))
+			using (SKBitmap decoded = codec == null ? null : SKBitmap.Decode(codec))
 			{
 				if (decoded == null) return false;
 				using (SKBitmap bmp = decoded.Copy(SKColorType.Rgba8888))

@@ -67,6 +67,24 @@ public static class LeanTween
 		Tween.Add(go, time, 0f, Ease(options), () => from = go.transform.localPosition, t => go.transform.localPosition = Vector3.Lerp(from, to, t));
 	}
 
+	// One axis of the position (0 x, 1 y), world or local; the other axes stay free for other tweens.
+	static void MoveAxis(GameObject go, int axis, bool local, float to, float time, Hashtable options)
+	{
+		float from = 0f;
+		Func<Vector3> get = () => local ? go.transform.localPosition : go.transform.position;
+		Tween.Add(go, time, 0f, Ease(options), () => from = axis == 0 ? get().x : get().y, t =>
+		{
+			Vector3 p = get();
+			if (axis == 0) p.x = from + (to - from) * t; else p.y = from + (to - from) * t;
+			if (local) go.transform.localPosition = p; else go.transform.position = p;
+		});
+	}
+
+	public static void moveX(GameObject go, float to, float time, Hashtable options = null) { MoveAxis(go, 0, false, to, time, options); }
+	public static void moveY(GameObject go, float to, float time, Hashtable options = null) { MoveAxis(go, 1, false, to, time, options); }
+	public static void moveLocalX(GameObject go, float to, float time, Hashtable options = null) { MoveAxis(go, 0, true, to, time, options); }
+	public static void moveLocalY(GameObject go, float to, float time, Hashtable options = null) { MoveAxis(go, 1, true, to, time, options); }
+
 	public static void rotateY(GameObject go, float to, float time, Hashtable options = null)
 	{
 		Vector3 from = Vector3.zero;
