@@ -224,6 +224,18 @@ public class SmallPartsTests
 		Assert.Equal(new Vector3(0f, 3f, 0f), target.transform.position);
 		Assert.Equal(560f, rullet.popup_obj.transform.localPosition.y, 2);
 
+		ui.FadeIn(0.2f);
+		ui.MoveFrom(target, new Vector3(0f, 1f, 0f), 0.2f, 0f, EaseType.easeOutSine);
+		Assert.Equal(new Vector3(0f, 5f, 0f), target.transform.position);
+		ui.StartCoroutine(ui.PopMessage(typed, 0f, 2f, "popped", 0.1f));
+		ui.StartCoroutine(Jui_temp.TypeWriteLabel(label, "again"));
+		Assert.False(label.gameObject.activeSelf);
+		Play.Do("wait 1.5");
+		Assert.Equal(0f, iTween.cameraFadeAmount, 3);
+		Assert.Equal(new Vector3(0f, 3f, 0f), target.transform.position);
+		Assert.Equal(("popped", 2f), (typed.text, typed.transform.localScale.x));
+		Assert.Equal("again", label.text);
+
 		JAudio.Play("nothing", target, 0.5f);
 		Assert.True(target.audio.isPlaying);
 		Assert.Equal(0.5f, target.audio.volume);
