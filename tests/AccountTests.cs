@@ -14,33 +14,20 @@ public class AccountTests
 			"click 0_manager OnClick_registRanking", "wait 1");
 	}
 
-	static string Toast()
-	{
-		GameObject toast = JUI.instance.exist_Toast;
-		return toast == null ? null : toast.GetComponent<JToast>().text_msg.text.Replace("\n", "");
-	}
-
 	static string Login(string id, string pw)
 	{
-		return Play.Do("input input_id " + id, "input input_pw " + pw, "click JpopupLogin Onclick_ok", "wait 1") == "ok" ? Toast() : null;
+		return Play.Do("input input_id " + id, "input input_pw " + pw, "click JpopupLogin Onclick_ok", "wait 1") == "ok" ? Play.Toast() : null;
 	}
 
 	static string Join(string id, string pw1, string pw2)
 	{
 		Play.Do("input input_id " + id, "input input_pw1 " + pw1, "input input_pw2 " + pw2, "click JpopupJoin OnClick_Ok", "wait 1");
-		return Toast();
-	}
-
-	static string Post(string url, params string[] fields)
-	{
-		WWWForm form = new WWWForm();
-		for (int i = 0; i < fields.Length; i += 2) form.AddField(fields[i], fields[i + 1]);
-		return new WWW(url, form).text;
+		return Play.Toast();
 	}
 
 	static bool Ranked(string id)
 	{
-		return Post(global_db.get_ranks_php, "nation", "ALL", "order", "date", "rows_per_page", "1000", "page", "1").Contains("\"" + id + "\"");
+		return Play.Post(global_db.get_ranks_php, "nation", "ALL", "order", "date", "rows_per_page", "1000", "page", "1").Contains("\"" + id + "\"");
 	}
 
 	[Fact]
@@ -48,7 +35,7 @@ public class AccountTests
 	{
 		string id = NewId();
 		ToLoginPopup();
-		Assert.Equal("success", Post(global_db.join_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12"), "nation_code", "KR"));
+		Assert.Equal("success", Play.Post(global_db.join_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12"), "nation_code", "KR"));
 		Assert.Equal("Logged in.", Login(id, "pw12"));
 		Play.Do("wait 1");
 		User user = Play.User;
@@ -66,7 +53,7 @@ public class AccountTests
 	{
 		string id = NewId();
 		ToLoginPopup();
-		Post(global_db.join_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12"), "nation_code", "KR");
+		Play.Post(global_db.join_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12"), "nation_code", "KR");
 		Assert.Equal("Please fill in the blanks.", Login(id, ""));
 		Assert.Equal("Wrong password.", Login(id, "pw13"));
 		Assert.Equal("There is no such ID.", Login(NewId(), "pw12"));
@@ -101,7 +88,7 @@ public class AccountTests
 		Assert.True(user.isLogin);
 		Assert.Equal(id, PlayerPrefs.GetString("id"));
 		Assert.Equal("Japan", PlayerPrefs.GetString("jNation"));
-		Assert.Equal("success", Post(global_db.login_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12")));
+		Assert.Equal("success", Play.Post(global_db.login_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12")));
 		Assert.False(Ranked(id));
 
 		Play.Do("click JpopupGiveStar OnClick_Ok", "wait 3");

@@ -124,7 +124,7 @@ public class GalleryTests
 
 		user.count_forEnableRankingUpload = 0;
 		Play.Do("click 1_SceneManager_Ranking OnClick_to_gallery", "wait 3", "tap GalleryItem", "wait 1", "click 0_manager OnClick_registRanking", "wait 1");
-		Assert.Equal("You have no ranking uploads left.", Play.Get<JpopupAlert>("JpopupAlert").text_msg.text.Replace("\n", ""));
+		Assert.Equal("You have no ranking uploads left.", Play.Alert());
 	}
 
 	[Fact]

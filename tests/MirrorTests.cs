@@ -178,7 +178,7 @@ public class MirrorTests
 		user.userId = "ranker" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
 		user.count_forEnableRankingUpload = 0;
 		Play.Do("click 0_manager OnClick_registRanking", "wait 1");
-		Assert.Equal("You have no ranking uploads left.", Play.Get<JpopupAlert>("JpopupAlert").text_msg.text.Replace("\n", ""));
+		Assert.Equal("You have no ranking uploads left.", Play.Alert());
 		Play.Do("click JpopupAlert OnClick_Ok", "wait 1");
 
 		user.count_forEnableRankingUpload = 1;

@@ -58,6 +58,23 @@ static class Play
 		return result;
 	}
 
+	// The message of the alert shown, and of the toast shown, as one line.
+	public static string Alert() { return Get<JpopupAlert>("JpopupAlert").text_msg.text.Replace("\n", ""); }
+
+	public static string Toast()
+	{
+		GameObject toast = JUI.instance.exist_Toast;
+		return toast == null ? null : toast.GetComponent<JToast>().text_msg.text.Replace("\n", "");
+	}
+
+	// A form posted to the server stand-in through the code's own URL; its reply.
+	public static string Post(string url, params string[] fields)
+	{
+		WWWForm form = new WWWForm();
+		for (int i = 0; i < fields.Length; i += 2) form.AddField(fields[i], fields[i + 1]);
+		return new WWW(url, form).text;
+	}
+
 	public static User User { get { return GameObject.Find("0_user").GetComponent<User>(); } }
 
 	public static T Get<T>(string name) { return Host.Find(name).GetComponent<T>(); }

@@ -6,18 +6,11 @@ using Xunit;
 
 public class RankingTests
 {
-	static string Post(string url, params string[] fields)
-	{
-		WWWForm form = new WWWForm();
-		for (int i = 0; i < fields.Length; i += 2) form.AddField(fields[i], fields[i + 1]);
-		return new WWW(url, form).text;
-	}
-
 	// Users who joined with that nation, each uploading in turn until there are count entries.
 	static string[] Seed(string nation, int users, int count)
 	{
 		string[] ids = Enumerable.Range(0, users).Select(i => nation.ToLower() + Guid.NewGuid().ToString("N").Substring(0, 8)).ToArray();
-		foreach (string id in ids) Post(global_db.join_php, "id", id, "pw", "x", "nation_code", nation);
+		foreach (string id in ids) Play.Post(global_db.join_php, "id", id, "pw", "x", "nation_code", nation);
 		byte[] jpg = new JPGEncoder(new Texture2D(8, 8), 70).GetBytes();
 		for (int i = 0; i < count; i++)
 		{
@@ -67,7 +60,7 @@ public class RankingTests
 		Assert.Equal(JRanking.Mode.All_date, JRanking.instance.mode);
 		Assert.Equal(ids[0], Rows()[0].label_nickName.text);
 
-		Post(global_db.vote_php, "user_id", ids[1]);
+		Play.Post(global_db.vote_php, "user_id", ids[1]);
 		Play.Do("click 1_SceneManager_Ranking Onclick_to_DomesticMonsters", "wait 3");
 		Assert.Equal(JRanking.Mode.Nation_vote, JRanking.instance.mode);
 		Assert.Equal(new[] { ids[1], ids[0], ids[0] }, Rows().Select(r => r.label_nickName.text));
@@ -135,21 +128,21 @@ public class RankingTests
 
 		user.userId = ids[0];
 		Play.Do("click 1_SceneManager_Ranking OnClick_voting", "wait 1");
-		Assert.Equal("You cannot vote for yourself.", Play.Get<JpopupAlert>("JpopupAlert").text_msg.text.Replace("\n", ""));
+		Assert.Equal("You cannot vote for yourself.", Play.Alert());
 		Play.Do("click JpopupAlert OnClick_Ok", "wait 1");
 
 		user.userId = "someone";
 		user.count_forEnableVote = 0;
 		Play.Do("click 1_SceneManager_Ranking OnClick_voting", "wait 1");
-		Assert.Equal("You have no votes left today.", Play.Get<JpopupAlert>("JpopupAlert").text_msg.text.Replace("\n", ""));
+		Assert.Equal("You have no votes left today.", Play.Alert());
 		Play.Do("click JpopupAlert OnClick_Ok", "wait 1");
 
 		user.count_forEnableVote = 2;
 		Play.Do("click 1_SceneManager_Ranking OnClick_voting", "wait 1");
 		Assert.Equal("1", row.label_voteNum.text);
 		Assert.Equal(1, user.count_forEnableVote);
-		Assert.Equal("Thank you for your vote!", JUI.instance.exist_Toast.GetComponent<JToast>().text_msg.text.Replace("\n", ""));
-		Assert.Contains("\"vote\":\"1\"", Post(global_db.get_ranks_php, "nation", "KR", "order", "vote", "rows_per_page", "1000", "page", "1"));
+		Assert.Equal("Thank you for your vote!", Play.Toast());
+		Assert.Contains("\"vote\":\"1\"", Play.Post(global_db.get_ranks_php, "nation", "KR", "order", "vote", "rows_per_page", "1000", "page", "1"));
 
 		Play.Do("key escape", "wait 1");
 		Assert.Equal(SceneManager_Ranking.STATE.List_mode, m.state);

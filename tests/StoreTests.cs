@@ -10,8 +10,6 @@ public class StoreTests
 		Play.Do("click 0_manager onclick_to_pic", "wait 1", "click Userbar Onclick_to_Shop", "wait 1");
 	}
 
-	static string Alert() { return Play.Get<JpopupAlert>("JpopupAlert").text_msg.text.Replace("\n", ""); }
-
 	[Fact]
 	public void TheStoreShowsItsItemsAndABuyThatWasNotPaidFails()
 	{
@@ -43,7 +41,7 @@ public class StoreTests
 		User user = Play.User;
 		Assert.Equal(global_db.first_stars + 300, user.stars);
 		Assert.False(user.hasAds);
-		Assert.Equal("Thank you for your purchase!", Alert());
+		Assert.Equal("Thank you for your purchase!", Play.Alert());
 		Assert.Equal("310", Play.Get<UILabel>("lb_mystar").text);
 		Assert.Equal(310, PlayerPrefs.GetInt("my_star"));
 
@@ -74,15 +72,15 @@ public class StoreTests
 		ToStore();
 		Play.Do("click 0_manager OnClick_purchase ShopItem_1800won", "wait 1");
 		Assert.Equal(global_db.first_stars + 200, Play.User.stars);
-		Assert.Equal("Thank you for your purchase!", Alert());
+		Assert.Equal("Thank you for your purchase!", Play.Alert());
 		Play.Do("click JpopupAlert OnClick_Ok", "wait 1", "click 0_manager OnClick_uploadRanking", "wait 1");
-		Assert.Equal("Upload your photos to the ranking from the gallery to get stars.", Alert());
+		Assert.Equal("Upload your photos to the ranking from the gallery to get stars.", Play.Alert());
 		Play.Do("click JpopupAlert OnClick_Ok", "wait 1");
 		Assert.Equal("3_Gallery", Application.loadedLevelName);
 
 		ToStore();
 		Play.Do("click 0_manager OnClick_sendPhotos", "wait 1");
-		Assert.Equal("Share your photos from the gallery to get stars.", Alert());
+		Assert.Equal("Share your photos from the gallery to get stars.", Play.Alert());
 		Play.Do("click JpopupAlert OnClick_Ok", "wait 1");
 		Assert.Equal("3_Gallery", Application.loadedLevelName);
 
