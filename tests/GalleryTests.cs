@@ -111,11 +111,7 @@ public class GalleryTests
 		Play.Do("click 0_manager OnClick_registRanking", "wait 1");
 		Assert.True(Play.Shown("JpopupLogin"));
 		string id = "g" + Guid.NewGuid().ToString("N").Substring(0, 8);
-		WWWForm form = new WWWForm();
-		form.AddField("id", id);
-		form.AddField("pw", new make_Cryptography().getHashSha256("pw12"));
-		form.AddField("nation_code", "ES");
-		new WWW(global_db.join_php, form);
+		Play.Post(global_db.join_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12"), "nation_code", "ES");
 		Play.Do("input input_id " + id, "input input_pw pw12", "click JpopupLogin Onclick_ok", "wait 2");
 		Assert.Equal(2, user.count_forEnableRankingUpload);
 		Play.Do("click JpopupGiveStar OnClick_Ok", "wait 4", "wait 2");

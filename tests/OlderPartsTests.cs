@@ -65,25 +65,14 @@ public class OlderPartsTests
 	{
 		Play.Start();
 		string top = "cards" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
-		WWWForm join = new WWWForm();
-		join.AddField("id", top);
-		join.AddField("pw", "x");
-		join.AddField("nation_code", "KR");
-		new WWW(global_db.join_php, join);
-		for (int i = 0; i < 30; i++)
-		{
-			WWWForm f = new WWWForm();
-			f.AddField("id", top + i);
-			f.AddField("pw", "x");
-			f.AddField("nation_code", "JP");
-			new WWW(global_db.join_php, f);
-		}
+		Play.Post(global_db.join_php, "id", top, "pw", "x", "nation_code", "KR");
+		for (int i = 0; i < 30; i++) Play.Post(global_db.join_php, "id", top + i, "pw", "x", "nation_code", "JP");
 		WWWForm up = new WWWForm();
 		up.AddField("user_id", top);
 		up.AddBinaryData("user_image", new byte[] { 1 }, "a");
 		up.AddBinaryData("user_image_thumb", new byte[] { 1 }, "t");
 		new WWW(global_db.upload_img_php, up);
-		for (int i = 0; i < 1000; i++) { WWWForm v = new WWWForm(); v.AddField("user_id", top); new WWW(global_db.vote_php, v); }
+		for (int i = 0; i < 1000; i++) Play.Post(global_db.vote_php, "user_id", top);
 
 		PopupListScroll list = null;
 		Play.Scene(() =>
@@ -125,11 +114,6 @@ public class OlderPartsTests
 		Play.Do("wait 0.5");
 		Assert.Equal(stars + global_db.ranking_point, PlayerPrefs.GetInt("my_star"));
 		Assert.False(progress.gameObject.activeSelf);
-		WWWForm form = new WWWForm();
-		form.AddField("nation", "ALL");
-		form.AddField("order", "date");
-		form.AddField("rows_per_page", "5");
-		form.AddField("page", "1");
-		Assert.Contains("\"nick\":\"" + id + "\"", new WWW(global_db.get_ranks_php, form).text);
+		Assert.Contains("\"nick\":\"" + id + "\"", Play.Post(global_db.get_ranks_php, "nation", "ALL", "order", "date", "rows_per_page", "5", "page", "1"));
 	}
 }
