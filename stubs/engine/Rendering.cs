@@ -338,7 +338,7 @@ namespace UnityEngine
 		public bool enableEmission { get; set; } = true;
 	}
 
-	// Device stand-in: a front and a back camera, each showing still pixels of its own colour.
+	// Device stand-in: a front and a back camera that play and stop; no picture is captured from them.
 	public struct WebCamDevice
 	{
 		public string name { get; internal set; }
