@@ -284,8 +284,6 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
-
 		public Vector3 position
 		{
 			get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }

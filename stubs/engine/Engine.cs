@@ -48,7 +48,7 @@ namespace UnityEngine
 		static string pendingLevel;
 
 		public static readonly List<Exception> Errors = new List<Exception>();
-		public static int frameCount { get; private set; }
+		static int frameCount;
 
 		// Forgets every object, coroutine and scene state, for a fresh start of the program.
 		public static void Reset(string persistentDataPath)

@@ -139,8 +139,6 @@ namespace UnityEngine
 			JsonElement e;
 			return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetInt32() : defaultValue;
 		}
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 	}
 
 	public static class Resources
