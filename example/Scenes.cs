@@ -290,7 +290,6 @@ public static class Scenes
 	static void Pic()
 	{
 		GameObject ui = Common();
-		Camera cam = Camera.main;
 		SceneManager_mainJ m = Obj("0_manager").AddComponent<SceneManager_mainJ>();
 		GameObject g = m.gameObject;
 		m.uiPanel_takePhoto = Obj("uiPanel_takePhoto", ui, 0f, -800f);
