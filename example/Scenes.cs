@@ -529,7 +529,6 @@ public static class Scenes
 		draw.items_parent.GetComponent<UIGrid>().cellHeight = 110f;
 		GameObject item = RankItemPrefab();
 		item.tag = "item_rank";
-		Text(item, "Label3D_vote").text = "0";
 		draw.item_list = Engine.Prefab(item);
 		Child<UIScrollBar>(m.UI_ranking_list, "Scroll Bar");
 

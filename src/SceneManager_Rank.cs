@@ -59,7 +59,7 @@ public class SceneManager_Rank : MonoBehaviour {
 	}
 	
 	private void onclick_vote(){
-		TextMesh vote_lb = target_rank_item.transform.Find("Label3D_vote").GetComponent< TextMesh>();
+		UILabel vote_lb = target_rank_item.GetComponent<Item_rank_manager>().label_voteNum;
 		string ID = target_rank_item.GetComponent<Item_rank_manager>().id;
 		StartCoroutine( Vote( ID, vote_lb ) );
 	}
@@ -78,7 +78,7 @@ public class SceneManager_Rank : MonoBehaviour {
 		progress_Ani.GetComponent< progressAni_Manager >().playAni();
 	}
 	
-	public IEnumerator Vote(string target_id, TextMesh text_vote ){
+	public IEnumerator Vote(string target_id, UILabel text_vote ){
 		string myID = PlayerPrefs.GetString("id");
 		
 		if( PlayerPrefs.GetString("logined","false") == "true" ){

@@ -179,27 +179,35 @@ public class RankingTests
 	public void TheOlderScreenShowsThePageEnlargesAndVotesOncePerTargetWhenLoggedIn()
 	{
 		Play.Start();
-		Seed("KR", 1, 1);
+		string id = Seed("KR", 1, 1)[0];
+		Play.Post(global_db.vote_php, "user_id", id);
+		Play.Post(global_db.vote_php, "user_id", id);
 		ToRanking("0_Null");
 		Play.Do("load 4_Rank_old", "wait 3");
 		Item_rank_manager[] rows = GameObject.Find("items_parent").transform.Cast<Transform>().Select(t => t.GetComponent<Item_rank_manager>()).ToArray();
 		Assert.InRange(rows.Length, 1, global_db.rows_per_page_InRank);
 		Assert.Equal("Item_rank(Clone)_00", rows[0].name);
-		Assert.True(File.Exists(Path.Combine(data, "MonsterMirror", "cache", "t_" + rows[0].id + "_" + rows[0].img_id)));
+		Item_rank_manager row = rows[0];
+		Assert.Equal(id, row.id);
+		Assert.True(File.Exists(Path.Combine(data, "MonsterMirror", "cache", "t_" + id + "_" + row.img_id)));
 
 		Play.Do("click 1_SceneManager_Rank onClick_enlarge btn_enlarge", "wait 2");
 		Assert.True(GameObject.Find("UI_face") != null);
-		Assert.Equal(rows[0].id + "_" + rows[0].img_id + ".jpg", Play.Get<UITexture>("tex_face").mainTexture.name);
+		Assert.Equal(id + "_" + row.img_id + ".jpg", Play.Get<UITexture>("tex_face").mainTexture.name);
 
-		TextMesh votes = rows[0].transform.Find("Label3D_vote").GetComponent<TextMesh>();
 		Play.Do("click 1_SceneManager_Rank onclick_vote", "wait 1");
-		Assert.Equal("0", votes.text);
+		Assert.Equal("2", row.label_voteNum.text);
 		User user = Play.User;
 		user.isLogin = true;
 		user.userId = "oldvoter";
 		user.SaveUserInfo();
 		Play.Do("click 1_SceneManager_Rank onclick_vote", "wait 1", "click 1_SceneManager_Rank onclick_vote", "wait 1");
-		Assert.Equal("1", votes.text);
-		Assert.Equal("true", PlayerPrefs.GetString("oldvoter_" + rows[0].id));
+		Assert.Equal("3", row.label_voteNum.text);
+		Assert.Equal("true", PlayerPrefs.GetString("oldvoter_" + id));
+
+		Play.Do("load 4_Rank_old", "wait 3");
+		row = GameObject.Find("items_parent").transform.GetChild(0).GetComponent<Item_rank_manager>();
+		Assert.Equal(id, row.id);
+		Assert.Equal("3", row.label_voteNum.text);
 	}
 }
