@@ -65,7 +65,7 @@ public class OlderPartsTests
 	{
 		Play.Start();
 		string top = "cards" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
-		Play.Post(global_db.join_php, "id", top, "pw", "x", "nation_code", "KR");
+		Play.Post(global_db.join_php, "id", top, "pw", "x", "nation_code", "JP");
 		for (int i = 0; i < 30; i++) Play.Post(global_db.join_php, "id", top + i, "pw", "x", "nation_code", "JP");
 		WWWForm up = new WWWForm();
 		up.AddField("user_id", top);
