@@ -149,6 +149,7 @@ public static class Host
 			UITexture picture = g.GetComponent<UITexture>();
 			if (picture != null && picture.mainTexture != null) sb.AppendLine("  " + Path(g) + ": shows " + picture.mainTexture.name);
 			if (g.GetComponent<Jpopup>() != null) sb.AppendLine("  " + Path(g) + " (popup)");
+			if (g.GetComponent<progressAni_Manager>() != null) sb.AppendLine("  " + Path(g) + " (spinning)");
 			if (g.tag == "listContent") sb.AppendLine("  " + Path(g) + ": shows " + Picture(g));
 			UIInput field = g.GetComponent<UIInput>();
 			if (field != null) sb.AppendLine("  " + Path(g) + ": [" + field.text + "]");

@@ -83,7 +83,8 @@ public class DownImg_Manager : MonoBehaviour {
 			
 			yield return null;
 			accessing_file  = upper_folder + "/MonsterMirror/cache/" + filename.Replace(".jpg",string.Empty ) ;
-			File.WriteAllBytes( upper_folder + "/MonsterMirror/cache/" + filename.Replace(".jpg",string.Empty ), www.bytes ) ;	
+			if( www.error == null && Path.GetDirectoryName( Path.GetFullPath( accessing_file ) ) == Path.GetFullPath( upper_folder + "/MonsterMirror/cache" ) )
+				File.WriteAllBytes( upper_folder + "/MonsterMirror/cache/" + filename.Replace(".jpg",string.Empty ), www.bytes ) ;	
 		}
 		
 		

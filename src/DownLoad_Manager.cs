@@ -37,6 +37,11 @@ public class DownLoad_Manager : MonoBehaviour {
 		
 		print( www.text);
 		Hashtable table = ( Hashtable )NGUIJson.jsonDecode(www.text);
+		if( www.error != null || table == null ){
+			www.Dispose();
+			progress_Ani.GetComponent< progressAni_Manager >().stopAni();
+			yield break;
+		}
 		print( table["result"] );
 		
 		ArrayList list = (  ArrayList )table["data"];

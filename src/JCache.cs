@@ -102,9 +102,9 @@ public class JCache : MonoBehaviour
 		mr.mainTexture = www.texture;
 		texture.material = mr;
 		
-		// Only names that resolve inside target_folder are written; a name escaping the folder is
-		// downloaded and shown but never cached.
-		if(has_downloaded && is_in_folder)
+		// Only names that resolve inside target_folder are written; a name escaping the folder, or a
+		// download that failed, is shown but never cached.
+		if(has_downloaded && is_in_folder && www.error == null)
 			System.IO.File.WriteAllBytes( target_folder +"/"+ fileName.Replace(".jpg",string.Empty) , www.bytes);
 
 		texture2d = www.texture;

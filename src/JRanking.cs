@@ -106,6 +106,7 @@ public class JRanking : MonoBehaviour
 			yield return null;
 			args.has_finish = true;
 			StopCoroutine("IEnum_getItems_Num");
+			yield break;
 		}
 		
 		//=======================
@@ -221,6 +222,7 @@ public class JRanking : MonoBehaviour
 			
 			args.has_finish = true;
 			StopCoroutine("IEnum_Make_Lists");
+			yield break;
 		}
 		
 		//=======================

@@ -25,6 +25,10 @@ public class JUpload : MonoBehaviour
 	
 	public static JUpload instance;
 	
+	// output
+	[HideInInspector]
+	public bool has_upload_success;
+	
 	void Awake ()
 	{
 		instance = this;
@@ -74,10 +78,12 @@ public class JUpload : MonoBehaviour
 		yield return www;
 
 		byte[] img = www.bytes;
+		www.Dispose();
 		// The thumbnail is the same path with ".jpg" removed, matching how JSave names thumbnails.
 		www = new WWW(img_url.Replace(".jpg",string.Empty));
 		yield return www;
 		byte[] img_thumb = www.bytes;
+		www.Dispose();
 		
 		//이미지 타임라인 그어 보내기
 		string filename = make_timeStamp();	
@@ -95,10 +101,11 @@ public class JUpload : MonoBehaviour
 		www = new WWW(url_forImgUpload, form);
 		yield return www;
 		
-
+		has_upload_success = www.error == null;
 		www.Dispose();
 
-		JDebug.Log(this, "이미지, 썸네일 업로드 완료");
+		if(has_upload_success)
+			JDebug.Log(this, "이미지, 썸네일 업로드 완료");
 
 	}
 	

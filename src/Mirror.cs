@@ -280,8 +280,14 @@ public class Mirror : MonoBehaviour
 
 		JDebug.Log(this,JUpload.instance,"이미지업로드");
 		yield return StartCoroutine(JUpload.instance.IEnum_uploadImgAndThumb(fileName,userId,JUpload.Type.FileNameWithExtension));
+		if(!JUpload.instance.has_upload_success)
+		{
+			JUI.instance.HideLoadingPopup();
+			JUI.instance.ShowToast("network error",3);
+			yield break;
+		}
 
-		// This spends one upload allowance only after the upload coroutine returns. The caller
+		// This spends one upload allowance only after the upload went through. The caller
 		// checks that count is above 0.
 		user.count_forEnableRankingUpload--;
 		user.SaveUserInfo();

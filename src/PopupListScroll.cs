@@ -69,6 +69,7 @@ public class PopupListScroll : MonoBehaviour {
         print(output);
 
         JSONObject json = new JSONObject(output);
+        if (json.GetField("data") == null) yield break;
         // The array is re-serialized and parsed again so json.list holds the entries.
         string ranking_data = json.GetField("data").ToString();
         json = new JSONObject(ranking_data);

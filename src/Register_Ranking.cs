@@ -50,6 +50,7 @@ public class Register_Ranking : MonoBehaviour {
 		print("melvara heres4");
 		print(www.text);
 		print("melvara: "+id);
+		bool is_uploaded = www.error == null;
 		www.Dispose();
 
 		if(progress_Ani != null)
@@ -58,7 +59,8 @@ public class Register_Ranking : MonoBehaviour {
 			progress_Ani.GetComponent<progressAni_Manager>().stopAni();
 		}
 	
-		Show_result_popup();
+		if(is_uploaded)
+			Show_result_popup();
 	}
 
 
@@ -92,7 +94,7 @@ public class Register_Ranking : MonoBehaviour {
 	void Show_result_popup()
 	{
 		int my_star=PlayerPrefs.GetInt("my_star");
-		// This adds the ranking reward after the request returns, whatever the server answered.
+		// This adds the ranking reward once the request has gone through, whatever the server answered.
 		PlayerPrefs.SetInt("my_star",my_star+global_db.ranking_point);
 	}
 

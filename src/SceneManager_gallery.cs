@@ -248,6 +248,12 @@ public class SceneManager_gallery : MonoBehaviour
 
         // uploading a image
         yield return StartCoroutine(JUpload.instance.IEnum_uploadImgAndThumb(currentGalleryItem.path_image, user.userId, JUpload.Type.FileFullPath));
+        if (!JUpload.instance.has_upload_success)
+        {
+            JUI.instance.HideLoadingPopup();
+            JUI.instance.ShowToast("network error", 3);
+            yield break;
+        }
         
 
         user.count_forEnableRankingUpload--;

@@ -112,7 +112,12 @@ public class GalleryTests
 		Assert.True(Play.Shown("JpopupLogin"));
 		string id = "g" + Guid.NewGuid().ToString("N").Substring(0, 8);
 		Play.Post(global_db.join_php, "id", id, "pw", new make_Cryptography().getHashSha256("pw12"), "nation_code", "ES");
+		JUpload.instance.url_forImgUpload = global_db.upload_img_php.Replace("upload_user_image", "missing");
 		Play.Do("input input_id " + id, "input input_pw pw12", "click JpopupLogin Onclick_ok", "wait 2");
+		Assert.Equal("network error", Play.Toast());
+		Assert.Equal(3, user.count_forEnableRankingUpload);
+		JUpload.instance.url_forImgUpload = global_db.upload_img_php;
+		Play.Do("click 0_manager OnClick_registRanking", "wait 2");
 		Assert.Equal(2, user.count_forEnableRankingUpload);
 		Play.Do("click JpopupGiveStar OnClick_Ok", "wait 4", "wait 2");
 		Assert.Equal("4_Rank", Application.loadedLevelName);

@@ -182,9 +182,16 @@ public class MirrorTests
 		Play.Do("click JpopupAlert OnClick_Ok", "wait 1");
 
 		user.count_forEnableRankingUpload = 1;
+		JUpload.instance.url_forImgUpload = global_db.upload_img_php.Replace("upload_user_image", "missing");
+		Play.Do("click 0_manager OnClick_registRanking", "wait 1");
+		Assert.Equal("network error", Play.Toast());
+		Assert.False(Play.Shown("JpopupGiveStar"));
+		Assert.Equal(1, user.count_forEnableRankingUpload);
+
+		JUpload.instance.url_forImgUpload = global_db.upload_img_php;
 		Play.Do("click 0_manager OnClick_registRanking", "wait 1");
 		Assert.Equal(0, user.count_forEnableRankingUpload);
-		Assert.Single(Photos());
+		Assert.Equal(2, Photos().Length);
 		Play.Do("click JpopupGiveStar OnClick_Ok", "wait 4");
 		Assert.Equal(global_db.first_stars + 2, user.stars);
 		Assert.Equal("4_Rank", Application.loadedLevelName);

@@ -102,6 +102,10 @@ public class RankingTests
 		Assert.True(File.Exists(cached));
 		Assert.Equal(8, row.tex_face.mainTexture.width);
 
+		JCache.instance.LoadSave_Img(row.tex_face, ids[0], "IMGmissing", true);
+		Play.Do("wait 1");
+		Assert.False(File.Exists(Path.Combine(data, "cache", "t_" + ids[0] + "_IMGmissing")));
+
 		File.WriteAllBytes(cached, new JPGEncoder(new Texture2D(3, 3), 70).GetBytes());
 		Play.Do("click 1_SceneManager_Ranking Onclick_to_DomesticMonsters", "wait 3");
 		Assert.Equal(3, Rows()[0].tex_face.mainTexture.width);
@@ -163,6 +167,20 @@ public class RankingTests
 	}
 
 	[Fact]
+	public void TestModeListsTenSampleRowsOnTenPagesWithoutTheServer()
+	{
+		Play.Start();
+		JRanking.instance = null;
+		Play.Do("click 0_manager onclick_to_rank");
+		JRanking.instance.is_testMode = true;
+		JRanking.instance.ranking_url = global_db.get_ranks_php.Replace("get_user_rank_list", "missing");
+		Play.Do("wait 3");
+		Assert.Equal(Enumerable.Repeat("SampleNick", 10), Rows().Select(r => r.label_nickName.text));
+		Assert.Equal(new[] { "1*", "2", "3", "4", ">" }, Pages());
+		Assert.Null(Play.Toast());
+	}
+
+	[Fact]
 	public void TypeAndAreaTabsKeepTheChoice()
 	{
 		ToRanking("0_Null");
@@ -209,5 +227,16 @@ public class RankingTests
 		row = GameObject.Find("items_parent").transform.GetChild(0).GetComponent<Item_rank_manager>();
 		Assert.Equal(id, row.id);
 		Assert.Equal("3", row.label_voteNum.text);
+
+		SceneManager_Rank m = Play.Get<SceneManager_Rank>("1_SceneManager_Rank");
+		((GameObject)UnityEngine.Object.Instantiate(m.DownImg_obj)).GetComponent<DownImg_Manager>().Download_Img(id, "IMGmissing", false, m.tex_face);
+		Play.Do("wait 1");
+		Assert.False(File.Exists(Path.Combine(data, "MonsterMirror", "cache", id + "_IMGmissing")));
+
+		string url = global_db.get_ranks_php;
+		global_db.get_ranks_php = url.Replace("get_user_rank_list", "missing");
+		Play.Do("load 4_Rank_old", "wait 3");
+		global_db.get_ranks_php = url;
+		Assert.Null(GameObject.Find("Progress_Animation"));
 	}
 }

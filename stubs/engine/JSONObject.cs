@@ -8,7 +8,14 @@ public class JSONObject
 	readonly JsonNode node;
 	public List<JSONObject> list { get; private set; }
 
-	public JSONObject(string text) : this(JsonNode.Parse(text)) { }
+	// Text that is no JSON gives a null object, as the plug-in does.
+	public JSONObject(string text) : this(Parse(text)) { }
+
+	static JsonNode Parse(string text)
+	{
+		try { return JsonNode.Parse(text); }
+		catch (System.Text.Json.JsonException) { return null; }
+	}
 
 	JSONObject(JsonNode node)
 	{
