@@ -32,6 +32,7 @@ public class JInput_Text3D : MonoBehaviour {
 	private GUISkin mSkin;
 	private GUIStyle myButtonStyle;
 	private string last_str;
+	private IEnumerator arranging;
 
 
 	void OnDrawGizmosSelected(){
@@ -106,8 +107,10 @@ public class JInput_Text3D : MonoBehaviour {
 				
 				// Only one layout pass may run at a time: a newer string stops the pending pass
 				// before starting its own.
-				StopCoroutine("Arrange_3DText");
-				StartCoroutine(Arrange_3DText(now_str,text_3ds));
+				if(arranging != null)
+					StopCoroutine(arranging);
+				arranging = Arrange_3DText(now_str,text_3ds);
+				StartCoroutine(arranging);
 			}
 			
 			

@@ -135,9 +135,9 @@ public class JList3d : MonoBehaviour
 			
 		}
 		
-		// If a BoxCollider already exists, the collider field is not assigned here, so the sizing
-		// below relies on it having been set by an earlier call.
-		if(gameObject.GetComponent<BoxCollider>() == null)
+		// A BoxCollider already on the root is reused.
+		collider = gameObject.GetComponent<BoxCollider>();
+		if(collider == null)
 		{
 			collider = gameObject.AddComponent<BoxCollider>();
 		}
@@ -215,8 +215,9 @@ public class JList3d : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 		}
 		
-		// A new collider is added on every call and never checked for first.
-		BoxCollider collider = gameObject.AddComponent<BoxCollider>();
+		collider = gameObject.GetComponent<BoxCollider>();
+		if(collider == null)
+			collider = gameObject.AddComponent<BoxCollider>();
 		y_count = Mathf.CeilToInt((float)listItems.Length / (float)x_count);
 		collider.size = new Vector3(x_span * x_count, y_count * y_span, .1f);
 		collider.center = new Vector3(0 , -collider.size.y*0.5f+y_span*0.5f, -4.8f);
@@ -340,7 +341,7 @@ public class JList3d : MonoBehaviour
 					transform.position = new Vector3(transform.position.x, transform.position.y + listRoot_velocity_y , transform.position.z);
 					// Speed drops by 0.05 per second, so the top speed of 0.03 fades in about 0.6
 					// s.
-					listRoot_velocity_y = listRoot_velocity_y - Time.deltaTime * 0.05f;
+					listRoot_velocity_y = Mathf.Max(0f, listRoot_velocity_y - Time.deltaTime * 0.05f);
 					}
 					else if(listRoot_velocity_y < -0.0001f)
 					{
@@ -349,7 +350,7 @@ public class JList3d : MonoBehaviour
 						if(transform.localPosition.y >= 8.5f)	
 						{
 							transform.position = new Vector3(transform.position.x, transform.position.y + listRoot_velocity_y, transform.position.z);
-							listRoot_velocity_y = listRoot_velocity_y + Time.deltaTime * 0.05f;
+							listRoot_velocity_y = Mathf.Min(0f, listRoot_velocity_y + Time.deltaTime * 0.05f);
 						}
 					}
 				}	

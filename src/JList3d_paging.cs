@@ -41,6 +41,7 @@ public class JList3d_paging : MonoBehaviour
 	public void Init(int listNo_total, int listNo_perPage, int currentPageNo, int startPageNo)
 	{
 		this.currentPageNo = currentPageNo;
+		this.startPageNo = startPageNo;
 		this.listNo_total = listNo_total;
 		this.listNo_perPage = listNo_perPage;
 		print ("init");

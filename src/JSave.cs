@@ -57,7 +57,9 @@ public class JSave : MonoBehaviour
 	public IEnumerator IEnum_saveScreenShot_thumb(string fileName_full)
 	{
 		Img_reducing ir = new Img_reducing();
-		Texture2D texture2d_thumb = ir.Reducing(CaptureScreen());
+		Texture2D screenShotTexture = CaptureScreen();
+		Texture2D texture2d_thumb = ir.Reducing(screenShotTexture);
+		Destroy(screenShotTexture);
 		
 		
 		if(MakeNewFolder(path_root + "/" + folder_child_forTempThumb))
@@ -71,6 +73,7 @@ public class JSave : MonoBehaviour
 			File.WriteAllBytes(fullUrl, encoder.GetBytes());
 			JDebug.Log(this,"썸네일 생성 - " + fullUrl);
 		}
+		Destroy(texture2d_thumb);
 		
 		
 		
@@ -101,7 +104,9 @@ public class JSave : MonoBehaviour
 			
 			// The thumbnail uses the same name without ".jpg", which is the path JUpload reads.
 			File.WriteAllBytes(path_root + "/" + fileName_full.Replace(".jpg",string.Empty), encoder_forScreenShotTexture_thumb.GetBytes());
+			Destroy(screenShotTexture_thumb);
 			}
+			Destroy(screenShotTexture);
 		}
 	}
 	

@@ -186,6 +186,7 @@ public class Mirror : MonoBehaviour
 			{
 				color+=Time.deltaTime*255/transitionTime*3;
 			}
+			color=Mathf.Clamp(color,0,255);
 			mirrorObj.renderer.material.SetColor("_Color",new Color32((byte)color,(byte)color,(byte)color,255));
 			if(t>transitionTime)
 			{

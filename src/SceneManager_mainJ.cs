@@ -205,6 +205,7 @@ public class SceneManager_mainJ : MonoBehaviour
 		// Returning to the camera means a new shot, so the next save or share must write a new
 		// file.
 		currentMirror.isSavedAlready=false;
+		StopCoroutine("IEnum_ChangeToMirrorView_afterTakePicture");
 		JInput_Text3D.instance.isAvailable=false;
 
 		JInput_Text3D.instance.Clear();//텍스트 매쉬오브젝트 비워주기 (매쉬도 꺼준다)

@@ -38,12 +38,12 @@ public class Scrollbar_manager : MonoBehaviour {
 		/// 그냥 스크롤바 출력하지 않음
 		if (scroll_manager.bottom_y - scroll_manager.top_y == 0f)
 		{
-			gameObject.SetActiveRecursively(false);
+			foreach(Transform child in transform) child.gameObject.SetActiveRecursively(false);
 			return;
 		}
 		else
 		{
-			gameObject.SetActiveRecursively(true);
+			foreach(Transform child in transform) child.gameObject.SetActiveRecursively(true);
 		}
         
         /// 계산된 현재 퍼센테이지가 중앙이면 스크롤바도 중앙에서 시작(상하로 변하여 움직여야 하기때문)

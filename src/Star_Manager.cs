@@ -24,6 +24,8 @@ public class Star_Manager : MonoBehaviour {
 	{
 		
 		tex2d = Resources.Load("STAR") as Texture2D;
+		if(tex2d2 != null) Destroy(tex2d2);
+		if(mr != null) Destroy(mr);
 		
 		tex2d2 = Instantiate(tex2d) as Texture2D;
 		
@@ -33,7 +35,7 @@ public class Star_Manager : MonoBehaviour {
 		
 		if (percentage > 1f) percentage = 1f;
 		
-        for (int y = (int)((height - 1) * percentage); y < height; ++y)
+        for (int y = (int)(height * percentage); y < height; ++y)
         {
         	for (int x = 0; x < width; ++x)
         	{

@@ -56,6 +56,18 @@ public class GalleryTests
 		Assert.Equal(new[] { "1", "2", "3", "4*" }, Buttons());
 		Assert.Equal("mm45", Shown()[0]);
 		Assert.Equal(">", Arrows());
+
+		GameObject[] items = JList3d.instance.listItems;
+		GameObject placed = new GameObject("list_with_collider");
+		placed.AddComponent<BoxCollider>();
+		JList3d list = placed.AddComponent<JList3d>();
+		list.manager_paging = JList3d_paging.instance;
+		list.x_count = 3;
+		list.Init(items, 65, 15, 3, 2);
+		Play.Do("wait 3");
+		Assert.Equal(JList3d.State.Wait, list.currentState);
+		Assert.Equal(2, JList3d_paging.instance.startPageNo);
+		Assert.Equal(new[] { "2", "3*", "4", "5" }, Buttons());
 	}
 
 	[Fact]

@@ -32,6 +32,7 @@ public class OlderPartsTests
 			prefab = Engine.Prefab(cube);
 			loader = Build.Obj("Make_photos").AddComponent<Make_photos>();
 		});
+		Play.Do("wait 0.1");
 		Make_photo_cube grid = new Make_photo_cube();
 		grid.start(files, prefab);
 		Assert.Equal(13, grid.photo_panels.Length);

@@ -101,8 +101,8 @@ public class SmallPartsTests
 		Screen.width = 540;
 		star.Set_star_percentage(0.5f);
 		Color32[] pixels = ((Texture2D)star.tex.material.mainTexture).GetPixels32();
-		Assert.Equal(255, pixels[2 * 8].a);
-		Assert.Equal(0, pixels[3 * 8].a);
+		Assert.Equal(255, pixels[3 * 8].a);
+		Assert.Equal(0, pixels[4 * 8].a);
 		inList.transform.position = new Vector3(0f, 5f, 0f);
 		autoHide.transform.position = new Vector3(0f, 5f, 0f);
 		progress.playAni();

@@ -207,6 +207,8 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine); }
+
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }

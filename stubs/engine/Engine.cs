@@ -294,9 +294,9 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
+		internal static void StopCoroutines(MonoBehaviour owner, string name, IEnumerator routine = null)
 		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner && (name == null || c.name == name)).ToArray())
+			foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner && (name == null || c.name == name) && (routine == null || c.routine == routine)).ToArray())
 			{
 				co.dead = true;
 				coroutines.Remove(co);
