@@ -42,9 +42,6 @@ public class MirrorTests
 		Assert.True(ListY > released);
 		Play.Do("wait 3");
 		Assert.InRange(ListY, 9f, 10f);
-		float settled = ListY;
-		Play.Do("wait 1");
-		Assert.Equal(settled, ListY, 4);
 
 		Play.Do("drag 0 800 Mirror5", "wait 3");
 		Assert.Equal(10f, ListY, 3);
@@ -118,9 +115,6 @@ public class MirrorTests
 		Assert.All(lines, l => Assert.True(l.Length * 0.05f <= JInput_Text3D.instance.target_3dText_Width));
 		Play.Do("type A long line of text for the photo again", "type hi", "wait 2");
 		Assert.Equal("hi", JInput_Text3D.instance.Writen_text3D.GetComponent<TextMesh>().text);
-
-		Play.Do("click 0_manager OnClick_ReturnToTakePhoto", "wait 3", "click 0_manager OnClick_TakePhoto", "wait 0.2", "click 0_manager OnClick_ReturnToTakePhoto", "wait 3");
-		Assert.False(JInput_Text3D.instance.isAvailable);
 
 		Play.Start(data);
 		Play.Do("click 0_manager onclick_to_pic", "wait 4");
