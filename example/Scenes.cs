@@ -321,7 +321,7 @@ public static class Scenes
 		save.fileName_prefix = "mm";
 		save.screenShot_startY_ratio = 0.2f;
 		save.screenShot_endY_ratio = 0.8f;
-		save.jpg_quality = (int)global_db.Jpeng_Quality;
+		save.jpg_quality = (int)global_db.Jpeg_Quality;
 		save.path_forAndroidLocal = SaveRoot;
 
 		Obj("JCam").AddComponent<JCam>();

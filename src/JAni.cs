@@ -20,10 +20,10 @@ public class JAni : MonoBehaviour
 	{
 		target.transform.localPosition = position;
 		target.transform.localScale = new Vector3(1f, 0.01f, 1f);
-		LeanTween.scaleY(target, 1f, 0.3f, LeanTweanHash(LeanTweenType.easeOutSine));
+		LeanTween.scaleY(target, 1f, 0.3f, LeanTweenHash(LeanTweenType.easeOutSine));
 	}
 
-	public static Hashtable LeanTweanHash(LeanTweenType type)
+	public static Hashtable LeanTweenHash(LeanTweenType type)
 	{
 		Hashtable hash = new Hashtable();
 		hash.Add("ease", type);

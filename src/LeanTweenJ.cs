@@ -7,21 +7,21 @@ public class LeanTweenJ
 {
 	public static void Move_local_x(GameObject target, float x, float time, LeanTweenType type = LeanTweenType.linear)
 	{
-		LeanTween.moveLocalX(target, x, time, JAni.LeanTweanHash(type));
+		LeanTween.moveLocalX(target, x, time, JAni.LeanTweenHash(type));
 	}
 
 	public static void Move_local_y(GameObject target, float y, float time, LeanTweenType type = LeanTweenType.linear)
 	{
-		LeanTween.moveLocalY(target, y, time, JAni.LeanTweanHash(type));
+		LeanTween.moveLocalY(target, y, time, JAni.LeanTweenHash(type));
 	}
 
 	public static void Move_x(GameObject target, float x, float time, LeanTweenType type = LeanTweenType.linear)
 	{
-		LeanTween.moveX(target, x, time, JAni.LeanTweanHash(type));
+		LeanTween.moveX(target, x, time, JAni.LeanTweenHash(type));
 	}
 
 	public static void Move_y(GameObject target, float y, float time, LeanTweenType type = LeanTweenType.linear)
 	{
-		LeanTween.moveY(target, y, time, JAni.LeanTweanHash(type));
+		LeanTween.moveY(target, y, time, JAni.LeanTweenHash(type));
 	}
 }

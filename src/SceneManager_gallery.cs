@@ -96,8 +96,8 @@ public class SceneManager_gallery : MonoBehaviour
 
 		// Enlarge image 
 		item.ChangeThumbToFullImage();
-		LeanTween.scaleY( item.gameObject, 0.88f, transitionTime, JAni.LeanTweanHash( LeanTweenType.linear ));
-        LeanTween.move(item.gameObject, new Vector3(0.0f, 0.0294f, -1.72f), transitionTime, JAni.LeanTweanHash(LeanTweenType.linear));
+		LeanTween.scaleY( item.gameObject, 0.88f, transitionTime, JAni.LeanTweenHash( LeanTweenType.linear ));
+        LeanTween.move(item.gameObject, new Vector3(0.0f, 0.0294f, -1.72f), transitionTime, JAni.LeanTweenHash(LeanTweenType.linear));
 
 		yield return new WaitForSeconds( transitionTime);
 		currentState = State.CloseUpView;
@@ -113,7 +113,7 @@ public class SceneManager_gallery : MonoBehaviour
 		
 		// Shrink image
 		currentGalleryItem.ChangeFullImageToThumb();
-        LeanTween.moveLocal(currentGalleryItem.gameObject, currentGalleryItem.pos_local_initial, transitionTime, JAni.LeanTweanHash(LeanTweenType.easeInOutSine));
+        LeanTween.moveLocal(currentGalleryItem.gameObject, currentGalleryItem.pos_local_initial, transitionTime, JAni.LeanTweenHash(LeanTweenType.easeInOutSine));
         LeanTween.scaleY(currentGalleryItem.gameObject, 1f, transitionTime);
 
 		yield return new WaitForSeconds( transitionTime);
@@ -169,8 +169,8 @@ public class SceneManager_gallery : MonoBehaviour
 		obj.transform.position = currentGalleryItem.transform.position;
 		
 		// Animating
-		LeanTween.move( obj,  new Vector3(1f, 0f, -0f),0.8f, JAni.LeanTweanHash(LeanTweenType.easeInOutSine));
-		LeanTween.rotateY( obj, 360f*3f, 0.8f, JAni.LeanTweanHash(LeanTweenType.easeInOutSine));
+		LeanTween.move( obj,  new Vector3(1f, 0f, -0f),0.8f, JAni.LeanTweenHash(LeanTweenType.easeInOutSine));
+		LeanTween.rotateY( obj, 360f*3f, 0.8f, JAni.LeanTweenHash(LeanTweenType.easeInOutSine));
 		
 		// Waiting for destroy
 		yield return new WaitForSeconds(0.8f);

@@ -30,6 +30,6 @@ public class global_db{
      /// <summary>
      /// Intended range is 1 to 100.
      /// </summary>
-     public static float Jpeng_Quality=75f;  // between 1~100
+     public static float Jpeg_Quality=75f;  // between 1~100
     
 }
