@@ -7,7 +7,7 @@ public class Arrage_3D_Text : MonoBehaviour {
   /// Splits text on "\n"; an empty result entry stands for a blank line, and empty input gives an
   /// empty list.
   /// </summary>
-  public ArrayList divede_sentecne(string instr)
+  public ArrayList divide_sentence(string instr)
   {
         ArrayList return_Linstr = new ArrayList();
     
@@ -31,8 +31,8 @@ public class Arrage_3D_Text : MonoBehaviour {
 
                     else
                     {
-                           string first_sentecne =  instr.Substring(0,index);
-                           return_Linstr.Add(first_sentecne);
+                           string first_sentence =  instr.Substring(0,index);
+                           return_Linstr.Add(first_sentence);
                     }
 
 
@@ -64,41 +64,41 @@ public class Arrage_3D_Text : MonoBehaviour {
   /// Lays every prefix of each line onto its own TextMesh, then measures them to split lines wider
   /// than width.
   /// </summary>
-  public ArrayList set_enter_setence(ArrayList  strList,TextMesh[] in_3dtexts,float width)
+  public ArrayList set_enter_sentence(ArrayList  strList,TextMesh[] in_3dtexts,float width)
   {
-    ArrayList sepated_index = new ArrayList();
+    ArrayList separated_index = new ArrayList();
     
     int text_index=0;
     for(int i=0 ; i < strList.Count ; i++)
     {
-      string setence = (string) strList[i];
+      string sentence = (string) strList[i];
         
         
         
       // Blank lines record the pair (-1, -1) so every line adds exactly two entries to
-      // sepated_index.
-      if(setence.Length ==0)
+      // separated_index.
+      if(sentence.Length ==0)
       {
         
-        sepated_index.Add(-1);
-        sepated_index.Add(-1);
+        separated_index.Add(-1);
+        separated_index.Add(-1);
       }
       
-        for(int j=0; j < setence.Length;j++)
+        for(int j=0; j < sentence.Length;j++)
         {
             if(j==0)
             {
                  // Each non-empty line records the index of its first and last prefix mesh;
                  // in_3dtexts must hold at least as many meshes as total characters.
-                 sepated_index.Add(text_index);
+                 separated_index.Add(text_index);
             }
 
-            if(j==setence.Length-1)
+            if(j==sentence.Length-1)
             {
-                sepated_index.Add(text_index);
+                separated_index.Add(text_index);
             }
             
-            in_3dtexts[text_index].text =  setence.Substring(0, j+1);
+            in_3dtexts[text_index].text =  sentence.Substring(0, j+1);
            
            
            // The old collider is removed so the one added below is sized to the new text.
@@ -125,21 +125,21 @@ public class Arrage_3D_Text : MonoBehaviour {
 
     
 
-    for(int k=0; k < sepated_index.Count; k+=2)
+    for(int k=0; k < separated_index.Count; k+=2)
     {
             bool detect_more_than_width = false;
-          if((int)sepated_index[k+1] == -1 && (int)sepated_index[k] == -1)
+          if((int)separated_index[k+1] == -1 && (int)separated_index[k] == -1)
           {
                    temp_strList.Add(string.Empty);
           }
       else{
           // Walks prefixes from longest to shortest looking for the longest one that fits.
-          for(int l = (int)sepated_index[k+1];l >=(int)sepated_index[k]; l--)
+          for(int l = (int)separated_index[k+1];l >=(int)separated_index[k]; l--)
           {
             
             Vector3 size = in_3dtexts[l].gameObject.GetComponent<BoxCollider>().size; 
             
-            if( l== (int)sepated_index[k+1] && size.x <=width )
+            if( l== (int)separated_index[k+1] && size.x <=width )
             {
              
               temp_strList.Add(in_3dtexts[l].text);
@@ -162,12 +162,12 @@ public class Arrage_3D_Text : MonoBehaviour {
                 
                  if(size.x <=width && detect_more_than_width == true)
                 {
-                   string pre_setence = in_3dtexts[l].text;
+                   string pre_sentence = in_3dtexts[l].text;
                    
                        temp_strList.Add(in_3dtexts[l].text);
                        // The remainder after the fitting prefix becomes the next line without
                        // being measured, so one line is split at most once.
-                       temp_strList.Add(in_3dtexts[(int)sepated_index[k+1]].text.Substring(pre_setence.Length));
+                       temp_strList.Add(in_3dtexts[(int)separated_index[k+1]].text.Substring(pre_sentence.Length));
                        l = -99999;
                 }
             

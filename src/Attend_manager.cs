@@ -28,10 +28,10 @@ public class Attend_manager : MonoBehaviour {
 			
 			/// 24시간 전 년,월, 일 확인
 			System.DateTime dt = System.DateTime.Now;
-			System.DateTime beforeOnedd = dt.AddHours(-24);
-			int b_year = beforeOnedd.Year;
-			int b_month = beforeOnedd.Month;
-			int b_date = beforeOnedd.Day;
+			System.DateTime beforeOneDay = dt.AddHours(-24);
+			int b_year = beforeOneDay.Year;
+			int b_month = beforeOneDay.Month;
+			int b_date = beforeOneDay.Day;
 			
 			string before_save_date = b_year + "_" + b_month + "_" + b_date;
 			

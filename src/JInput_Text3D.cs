@@ -136,13 +136,13 @@ public class JInput_Text3D : MonoBehaviour {
 		
 						if (circle == 0) {
 				
-								lists = a3t.divede_sentecne (instr);
+								lists = a3t.divide_sentence (instr);
 						} else {
 				
 								lists = outlist;
 						}
 
-						outlist = a3t.set_enter_setence (lists, in_3dtexts, target_3dText_Width);
+						outlist = a3t.set_enter_sentence (lists, in_3dtexts, target_3dText_Width);
 
 		
 						for (int i = 0; i < outlist.Count; i++) {

@@ -12,7 +12,7 @@ public class JList2d_pagingItem : MonoBehaviour {
     private JList2d_paging manager;
     public int pageNo;
 
-    private bool last_seleced;
+    private bool last_selected;
 
 	// Use this for initialization
 	void Start () {

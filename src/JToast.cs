@@ -49,14 +49,14 @@ public class JToast : MonoBehaviour {
 		Destroy (this.gameObject);
 	}
 
-	public void Destory_Me()
+	public void Destroy_Me()
 	{
 		this.bg_transform.gameObject.SetActive (false);
 		this.text_msg.gameObject.SetActive (false);
-		StartCoroutine (IEnum_destoryMe ());
+		StartCoroutine (IEnum_destroyMe ());
 	}
 
-	IEnumerator IEnum_destoryMe()
+	IEnumerator IEnum_destroyMe()
 	{
 		// The show coroutine was started by reference, so stopping it by name may leave its own
 		// Destroy pending; both paths end in Destroy.

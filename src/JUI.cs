@@ -168,7 +168,7 @@ public class JUI : MonoBehaviour {
 	{
 		if(exist_Toast != null)
 		{
-			exist_Toast.GetComponent<JToast> ().Destory_Me ();
+			exist_Toast.GetComponent<JToast> ().Destroy_Me ();
 		}
 		exist_Toast = Instantiate(prefab_JToast) as GameObject;
 		exist_Toast.GetComponent<JToast> ().Show (message, duration);
@@ -287,7 +287,7 @@ public class JUI : MonoBehaviour {
 	/// <summary>
 	/// Unlike the other popups, input is not disabled here; Jpopup.Awake still marks JUI busy.
 	/// </summary>
-	public IEnumerator IEnum_ShowJoinPopup(bool isAfterLoginPopu)
+	public IEnumerator IEnum_ShowJoinPopup(bool isAfterLoginPopup)
 	{
 		while(isBusy)
 		{
@@ -295,7 +295,7 @@ public class JUI : MonoBehaviour {
 		}
 		if (!isBusy) {
 			GameObject obj = Instantiate (prefab_join_jpopup) as GameObject;
-			obj.GetComponent<JpopupJoin> ().Show (isAfterLoginPopu);
+			obj.GetComponent<JpopupJoin> ().Show (isAfterLoginPopup);
 		}
 	}
 	#endregion

@@ -7,7 +7,7 @@ public class JpopupTakeStar : Jpopup {
   public TextMesh text3d_msg;
   public JLangObj jlang_question_open_mirror;
   public GameObject prefab_particle_starDestroy;
-  int requried_starCount;
+  int required_starCount;
   GameObject targetObj;
   string targetMethod;
 
@@ -21,7 +21,7 @@ public class JpopupTakeStar : Jpopup {
     // Debug output that runs on every Show call.
     print("star_take_obj run show!!!");
 
-    requried_starCount = starCount;
+    required_starCount = starCount;
     text3d_starCount.text = starCount.ToString();
 
     // The popup is shown only after the message text has been rewrapped, so it never appears with
@@ -70,11 +70,11 @@ public class JpopupTakeStar : Jpopup {
   IEnumerator Ienum_OnClick_yes(){
     GameObject particle = Instantiate( prefab_particle_starDestroy , new Vector3( 0.187147f, 0.927175f, -2.046839f ), Quaternion.identity  ) as GameObject;
     // The spend is spread over 1.5 seconds whatever the count, so 3 stars take 0.5 s each.
-    float countDuration = 1.5f/ requried_starCount;
+    float countDuration = 1.5f/ required_starCount;
     // One star is removed per step, so the user's total drops visibly; a count of zero skips the
     // loop entirely.
-    while( requried_starCount > 0 ){
-      requried_starCount--;
+    while( required_starCount > 0 ){
+      required_starCount--;
       user.GetStars( -1 );
       yield return new WaitForSeconds( countDuration );
     }

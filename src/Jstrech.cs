@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Jstrech : MonoBehaviour {
 
-    float widthOrgin, heightOrgin;
+    float widthOrigin, heightOrigin;
     float widthTarget, heightTarget;
     float originRatio, targetRatio;
 
@@ -18,13 +18,13 @@ public class Jstrech : MonoBehaviour {
     void Start()
     {
         // Reference screen is 480x854 portrait.
-        widthOrgin = 480;
-        heightOrgin = 854;
+        widthOrigin = 480;
+        heightOrigin = 854;
 
         widthTarget = Screen.width;
         heightTarget = Screen.height;
 
-        originRatio = widthOrgin / heightOrgin;
+        originRatio = widthOrigin / heightOrigin;
         targetRatio = widthTarget / heightTarget;
 
         // Only x is widened by targetRatio/originRatio, e.g. 768x1024 gives 0.75/0.562 ≈ 1.334;
@@ -36,13 +36,13 @@ public class Jstrech : MonoBehaviour {
 
     public void Refresh()
     {
-        widthOrgin = 480;
-        heightOrgin = 854;
+        widthOrigin = 480;
+        heightOrigin = 854;
 
         widthTarget = Screen.width;
         heightTarget = Screen.height;
 
-        originRatio = widthOrgin / heightOrgin;
+        originRatio = widthOrigin / heightOrigin;
         targetRatio = widthTarget / heightTarget;
 
         GameObject[] scrollPanels = GameObject.FindGameObjectsWithTag("UIPanel_scroll");

@@ -51,7 +51,7 @@ public class Make_photos : MonoBehaviour
 	}
 
 	//큰짤 => 클릭시 썸네일 로딩.
-	public IEnumerator Load_thumnail(GameObject photo_panel, string[] img_path)
+	public IEnumerator Load_thumbnail(GameObject photo_panel, string[] img_path)
 	{		
 		//9특정 파일 로딩
 		print("load thumnail");

@@ -53,13 +53,13 @@ public class SceneManager_store : MonoBehaviour {
 		user.SaveUserInfo();
 	}
 	
-	void Turn_inappList(bool is_trunOn){
+	void Turn_inappList(bool is_turnOn){
 		GameObject	[] objs;
 		objs = GameObject.FindGameObjectsWithTag("inApp_List");
 		
 		for (int i = 0; i < objs.Length; i++){
 			print(objs[i]);
-			objs[i].SetActiveRecursively(is_trunOn);
+			objs[i].SetActiveRecursively(is_turnOn);
 		}
 	}
 }

@@ -149,7 +149,7 @@ public class Scroll_manager : MonoBehaviour
 		{
 			if( Is_Target_In_OutPosition() )
 			{
-				Go_retun();
+				Go_return();
 				// Large negative value keeps the return check from firing again until the next
 				// release resets it to 0.
 				check_time = -999999;
@@ -190,7 +190,7 @@ public class Scroll_manager : MonoBehaviour
 	}
 
 	//移动回来
-	void Go_retun()
+	void Go_return()
 	{
 		GetComponent<Sliding_Effect>().retun_mode = true;
 		GetComponent<Sliding_Effect>().target_pos = Get_Target_pos();

@@ -32,7 +32,7 @@ public class Scrollbar_manager : MonoBehaviour {
     	/// 연결된 목록의 위치 계산
     	float target_y = scroll_manager.target_obj.transform.position.y;
         
-        float now_pos_prec = (target_y - scroll_manager.top_y) / (scroll_manager.bottom_y - scroll_manager.top_y) * 100.0f;
+        float now_pos_percent = (target_y - scroll_manager.top_y) / (scroll_manager.bottom_y - scroll_manager.top_y) * 100.0f;
 
 		/// collider_bottom이 계산되지 않아, 모든 연산이 0으로 나누어지는 문제 발생시
 		/// 그냥 스크롤바 출력하지 않음
@@ -47,10 +47,10 @@ public class Scrollbar_manager : MonoBehaviour {
 		}
         
         /// 계산된 현재 퍼센테이지가 중앙이면 스크롤바도 중앙에서 시작(상하로 변하여 움직여야 하기때문)
-        now_pos_prec -= 50.0f;
+        now_pos_percent -= 50.0f;
         
         /// 스크롤바 현재 위치 재계산 -> 틀어져있으니, 재계산..
-        float cur_y = now_pos_prec * foreground_bottom / 50f;
+        float cur_y = now_pos_percent * foreground_bottom / 50f;
         
         Vector3 v = foreground_obj.transform.localPosition;
         v.y = cur_y;

@@ -9,15 +9,15 @@ public class Stretch : MonoBehaviour {
 	public UICamera uicamera;
 
 	public void Start() {
-		strecth();
+		stretch();
 	}
 
 	public void Update() {
 		// Recomputed every frame so a resize or rotation is followed.
-		strecth();
+		stretch();
 	}
 
-	private void strecth() {
+	private void stretch() {
 		int width = Screen.width; // ex) 960
 		int height = Screen.height; //how tall this device is in pixels
 		

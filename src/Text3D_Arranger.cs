@@ -13,23 +13,23 @@ public class Text3D_Arranger : MonoBehaviour
 	
 	private	TextMesh[]	text_meshs;
 	private string		out_str;
-	private string		las_str;
+	private string		last_str;
 	private float		last_width;
 	
 	// Use this for initialization
 	IEnumerator Start ()
 	{
-		las_str = string.Empty;
+		last_str = string.Empty;
 		last_width = 0;
 		while(true)
 		{
-			if (las_str == text && last_width == target_width)
+			if (last_str == text && last_width == target_width)
 			{
 				yield return null;
 			}
 			else
 			{
-				las_str = text;
+				last_str = text;
 				last_width = target_width;
 				text_meshs 		= new TextMesh[max_char];
 				
@@ -80,11 +80,11 @@ public class Text3D_Arranger : MonoBehaviour
 		while(true)
 		{
 			if (circle == 0)
-				lists = a3t.divede_sentecne(instr);
+				lists = a3t.divide_sentence(instr);
 			else
 				lists = outlist;
 
-			outlist = a3t.set_enter_setence(lists, in_3dtexts, target_width);
+			outlist = a3t.set_enter_sentence(lists, in_3dtexts, target_width);
 
 			if (lists.Count == outlist.Count)
 			{

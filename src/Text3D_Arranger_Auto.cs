@@ -12,7 +12,7 @@ public class Text3D_Arranger_Auto : MonoBehaviour {
 
   TextMesh[] text_meshs;
   string out_str;
-  string las_str;
+  string last_str;
 
   public string text;
   public bool isAutoApplied;
@@ -30,7 +30,7 @@ public class Text3D_Arranger_Auto : MonoBehaviour {
       text = GetComponent<TextMesh>().text;
       yield return StartCoroutine( "Operate_Arrange" );
       finish_first_arrange = true;
-      las_str = GetComponent<TextMesh>().text;
+      last_str = GetComponent<TextMesh>().text;
       StartCoroutine( "Updating" );
     }
   }
@@ -39,9 +39,9 @@ public class Text3D_Arranger_Auto : MonoBehaviour {
     while( true ){
       // Watches for the TextMesh text to change and rewraps it, but only after the first
       // arrangement has finished.
-      if( finish_first_arrange && las_str != GetComponent<TextMesh>().text ){
+      if( finish_first_arrange && last_str != GetComponent<TextMesh>().text ){
         text = GetComponent<TextMesh>().text;
-        las_str = text;
+        last_str = text;
         yield return StartCoroutine( "Operate_Arrange" );      
       }
       yield return null;
@@ -101,11 +101,11 @@ public class Text3D_Arranger_Auto : MonoBehaviour {
     // one pass per frame.
     while ( true ) {
       if (circle == 0) {
-        lists = a3t.divede_sentecne(instr);
+        lists = a3t.divide_sentence(instr);
       } else {
         lists = outlist;
       }
-      outlist = a3t.set_enter_setence(lists, in_3dtexts , target_width );
+      outlist = a3t.set_enter_sentence(lists, in_3dtexts , target_width );
 
       if (lists.Count == outlist.Count) {
         out_str = Make_3dText( outlist );

@@ -66,12 +66,12 @@ public class LanguageAndWrapTests
 	{
 		Play.Start();
 		Arrage_3D_Text a = new Arrage_3D_Text();
-		Assert.Equal(new[] { "ab", "", "c" }, a.divede_sentecne("ab\n\nc").Cast<string>());
-		Assert.Equal(new[] { "", "x" }, a.divede_sentecne("\nx").Cast<string>());
-		Assert.Empty(a.divede_sentecne(string.Empty));
-		ArrayList once = a.set_enter_setence(new ArrayList { "abcdefgh", "", "xy" }, Meshes(10), 5f);
+		Assert.Equal(new[] { "ab", "", "c" }, a.divide_sentence("ab\n\nc").Cast<string>());
+		Assert.Equal(new[] { "", "x" }, a.divide_sentence("\nx").Cast<string>());
+		Assert.Empty(a.divide_sentence(string.Empty));
+		ArrayList once = a.set_enter_sentence(new ArrayList { "abcdefgh", "", "xy" }, Meshes(10), 5f);
 		Assert.Equal(new[] { "abcde", "fgh", "", "xy" }, once.Cast<string>());
-		Assert.Equal(new[] { "abcde", "fghijklm" }, a.set_enter_setence(new ArrayList { "abcdefghijklm" }, Meshes(13), 5f).Cast<string>());
+		Assert.Equal(new[] { "abcde", "fghijklm" }, a.set_enter_sentence(new ArrayList { "abcdefghijklm" }, Meshes(13), 5f).Cast<string>());
 	}
 
 	[Fact]

@@ -45,7 +45,7 @@ public class OlderPartsTests
 		loader.StartCoroutine(loader.Load_original(grid.photo_panels[4], files));
 		Play.Do("wait 0.1");
 		Assert.Equal("p4.jpg", grid.photo_panels[4].GetComponent<MeshRenderer>().material.mainTexture.name);
-		loader.StartCoroutine(loader.Load_thumnail(grid.photo_panels[4], files));
+		loader.StartCoroutine(loader.Load_thumbnail(grid.photo_panels[4], files));
 		Play.Do("wait 0.1");
 		Assert.Equal("p4", grid.photo_panels[4].GetComponent<MeshRenderer>().material.mainTexture.name);
 
