@@ -28,7 +28,7 @@ public class JpopupGiveStar : Jpopup {
 	public UILabel lb_x;
 
 	private int starCount;									// 몇개의 별을 출력할 지
-	private int starCount_temp_2;
+	private int starCount_toLand;
 
 	public JLangObj jlang_conglaturation;
 	public JLangObj jlang_timeGift_msg;
@@ -77,7 +77,7 @@ public class JpopupGiveStar : Jpopup {
 			yield return null;
 		}
 		this.type = type;
-		this.starCount_temp_2 = starCount;
+		this.starCount_toLand = starCount;
 
 		this.lb_star_count.enabled = true;
 		this.lb_x.enabled = true;
@@ -130,7 +130,7 @@ public class JpopupGiveStar : Jpopup {
 	{
 		isBusy = true;
 
-		int starCount_temp = starCount;
+		int starCount_left = starCount;
 
 		// Each star makes the next one before flying, so only one waiting star is visible; total
 		// time is about one second.
@@ -148,9 +148,9 @@ public class JpopupGiveStar : Jpopup {
 			
 			StartCoroutine(DestroyStar(star_objs[i]));
 
-			starCount_temp --;
-			lb_star_count.text = starCount_temp.ToString();
-			if(starCount_temp <= 0)
+			starCount_left --;
+			lb_star_count.text = starCount_left.ToString();
+			if(starCount_left <= 0)
 			{
 				this.lb_star_count.enabled = false;
 				this.lb_x.enabled = false;
@@ -168,10 +168,10 @@ public class JpopupGiveStar : Jpopup {
 		user.GetStars (1);
 		GameObject particle = Instantiate(prefab_particle, obj.transform.position, Quaternion.identity) as GameObject;
 		Destroy (obj);
-		starCount_temp_2 --;
+		starCount_toLand --;
 
 		// Only the last landed star runs the type's final action.
-		if (starCount_temp_2 <= 0) {
+		if (starCount_toLand <= 0) {
 			switch (type) {
 			case Type.TimeGift:
 				// Countdown to the next time gift restarts from now once all stars are given.
