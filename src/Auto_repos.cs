@@ -9,8 +9,7 @@ public class Auto_repos : MonoBehaviour {
 
  void Start()
  {
-   GameObject mm = gameObject; 
-   now_grid = mm.GetComponent<UIGrid>();
+   now_grid = GetComponent<UIGrid>();
    
 
     }

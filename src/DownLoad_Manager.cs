@@ -81,8 +81,6 @@ public class DownLoad_Manager : MonoBehaviour {
 			all_page ++;
 		}
 
-        GameObject PageingManager = GameObject.Find("3_Paging_Manager");
-
         print(all_page + "  " + now_page);
 	}
 }

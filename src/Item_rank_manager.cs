@@ -42,8 +42,7 @@ public class Item_rank_manager : MonoBehaviour {
                 if (JRanking.instance.has_vote_success) // voting complete
                 {
                     user.count_forEnableVote--;
-                    string temp = label_voteNum.text;
-                    int vote_num = System.Convert.ToInt32(temp);
+                    int vote_num = System.Convert.ToInt32(label_voteNum.text);
                     vote_num++;
                     label_voteNum.text = vote_num.ToString();
                 }

@@ -39,7 +39,7 @@ public class JGal : MonoBehaviour
 		}
 
 		total_ImgNo = imgs.Length;
-		total_Page = Mathf.CeilToInt((float)total_ImgNo / (float)imgNo_per_Page);
+		total_Page = Mathf.CeilToInt((float)total_ImgNo / imgNo_per_Page);
 
 		int first = (page - 1) * imgNo_per_Page;
 		imgs_NowPage = imgs.Where((f, i) => page >= 1 && i >= first && i < first + imgNo_per_Page).ToArray();

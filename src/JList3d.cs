@@ -143,12 +143,12 @@ public class JList3d : MonoBehaviour
 		}
 		
 		// Rounds up so a partial last row still counts; 7 items with x_count 3 gives 3 rows.
-		y_count = Mathf.CeilToInt((float)listItems.Length / (float)x_count);
+		y_count = Mathf.CeilToInt((float)listItems.Length / x_count);
 		collider.size = new Vector3(x_span * x_count, y_count * y_span, .1f);
 		// Moves the collider's centre down by half its height so it runs from the first row
 		// downward instead of being centred on it.
 		collider.center = new Vector3(0 , -collider.size.y*0.5f+y_span*0.5f, -4.8f);
-		int totalPage = Mathf.CeilToInt((float)listNo_total/(float)listNo_perPage);
+		int totalPage = Mathf.CeilToInt((float)listNo_total/listNo_perPage);
 		// With more than one page the list may scroll 3 units further to leave room for the paging
 		// buttons. Max never drops below min, so a short list cannot scroll.
 		if (totalPage >= 2)
@@ -218,7 +218,7 @@ public class JList3d : MonoBehaviour
 		collider = gameObject.GetComponent<BoxCollider>();
 		if(collider == null)
 			collider = gameObject.AddComponent<BoxCollider>();
-		y_count = Mathf.CeilToInt((float)listItems.Length / (float)x_count);
+		y_count = Mathf.CeilToInt((float)listItems.Length / x_count);
 		collider.size = new Vector3(x_span * x_count, y_count * y_span, .1f);
 		collider.center = new Vector3(0 , -collider.size.y*0.5f+y_span*0.5f, -4.8f);
 		

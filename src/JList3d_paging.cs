@@ -53,7 +53,7 @@ public class JList3d_paging : MonoBehaviour
 		
 		
 		// Rounds up; 25 items at 10 per page gives 3 pages.
-		totalPage = Mathf.CeilToInt((float)listNo_total/(float)listNo_perPage);
+		totalPage = Mathf.CeilToInt((float)listNo_total/listNo_perPage);
 		
 		if (totalPage >= 2)
 		{
@@ -141,7 +141,7 @@ public class JList3d_paging : MonoBehaviour
 		{	
 			Destroy (btn_objs[i]);
 		}
-		totalPage = Mathf.CeilToInt((float)listNo_total/(float)listNo_perPage);
+		totalPage = Mathf.CeilToInt((float)listNo_total/listNo_perPage);
 		int endPage = Mathf.Min(startPage + 3, totalPage);
 		int pageTotalNoToShow = endPage - startPage;
 		

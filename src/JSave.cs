@@ -45,7 +45,6 @@ public class JSave : MonoBehaviour
 	public IEnumerator IEnum_saveScreenShot_thumb()
 	{
 		long fileTime = DateTime.Now.ToFileTime();
-		string fileTime_str = fileTime.ToString();
 		// The name uses the local time in file-time ticks, so two saves in the same tick would
 		// share a name.
 		string file_name = fileName_prefix + "_" + fileTime.ToString();

@@ -113,12 +113,9 @@ public class JUpload : MonoBehaviour
 	
 	string make_timeStamp()
 	{
-		string result;
 		long l = DateTime.Now.ToFileTime();
 
-		result = long_to_Hexstr(l);
-
-		return result;
+		return long_to_Hexstr(l);
 	}
 	
 	/// <summary>
