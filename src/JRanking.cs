@@ -151,8 +151,8 @@ public class JRanking : MonoBehaviour
 		
 	  	print(www.text);
 				
-		// error 발생시 메세지
-		if(www.error != null)
+		// error 발생시 메세지 (a reply that is no JSON object counts as an error too)
+		if(www.error != null || !(NGUIJson.jsonDecode(www.text) is Hashtable))
 		{
 			www.Dispose();
 			yield return null;

@@ -164,6 +164,15 @@ public class RankingTests
 		Assert.Equal("network error", JUI.instance.exist_Toast.GetComponent<JToast>().text_msg.text);
 		Assert.Empty(Rows());
 		Assert.False(GameObject.FindGameObjectWithTag("JList2D").GetComponent<JList2D>().is_busy);
+
+		// A reply that is no JSON (the vote page answers plain text) ends the same way.
+		Play.Do("wait 1");
+		Assert.Null(Play.Toast());
+		JRanking.instance.ranking_url = global_db.vote_php;
+		JRanking.instance.Show_ranking();
+		Play.Do("wait 1");
+		Assert.Equal("network error", Play.Toast());
+		Assert.False(GameObject.FindGameObjectWithTag("JList2D").GetComponent<JList2D>().is_busy);
 	}
 
 	[Fact]
