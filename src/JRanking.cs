@@ -151,8 +151,9 @@ public class JRanking : MonoBehaviour
 		
 	  	print(www.text);
 				
+		Hashtable table = NGUIJson.jsonDecode(www.text) as Hashtable;
 		// error 발생시 메세지 (a reply that is no JSON object counts as an error too)
-		if(www.error != null || !(NGUIJson.jsonDecode(www.text) is Hashtable))
+		if(www.error != null || table == null)
 		{
 			www.Dispose();
 			yield return null;
@@ -164,8 +165,6 @@ public class JRanking : MonoBehaviour
 		} // 성공시 메세지
 		else
 		{
-			Hashtable table = (Hashtable)NGUIJson.jsonDecode(www.text);
-		
 			arrayList = (ArrayList)table["data"];
 			// The JSON decoder returns numbers as double, so data_count is cast through double
 			// before int.
