@@ -17,10 +17,10 @@ public class Star_Manager : MonoBehaviour {
 	
 	public void Set_star_percentage(float percentage)
 	{
-		StartCoroutine(Set_star_percentage2(percentage));
+		StartCoroutine(IEnum_Set_star_percentage(percentage));
 	}
 	
-	IEnumerator Set_star_percentage2(float percentage)
+	IEnumerator IEnum_Set_star_percentage(float percentage)
 	{
 		
 		tex2d = Resources.Load("STAR") as Texture2D;

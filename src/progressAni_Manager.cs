@@ -29,8 +29,7 @@ public class progressAni_Manager : MonoBehaviour {
 		
 		while (true)
 		{
-			float dtime = Time.deltaTime;
-			oriPos.z -= 1 * dtime * speed;
+			oriPos.z -= Time.deltaTime * speed;
 			
 			gameObject.transform.rotation = Quaternion.Euler(oriPos);
 			
